@@ -1,0 +1,16 @@
+using System;
+
+namespace Assets.RandomHelp
+{
+    public static class Randoms
+    {
+        /// <summary>
+        /// chance is a percentage and the draw lies in [0, 100). So 100 or more always passes,
+        /// below 0 never does, and 25 passes about one time in four.
+        /// </summary>
+        public static bool Probability(float chance)
+        {
+            return new Random().NextDouble() * 100 <= chance;
+        }
+    }
+}
