@@ -1,4 +1,3 @@
-using Assets.Scripts.Battle;
 using System.Collections.Generic;
 using System.Linq;
 

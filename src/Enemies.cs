@@ -101,6 +101,14 @@ public class Enemies : MonoBehaviour, IObjectSpecificationsMonster
                     SetGhostCharacter();
                     break;
             }
+
+            // The boss bonus belongs to freshly rolled stats only: restored stats already hold it.
+            if (IsBoss)
+            {
+                Attack *= 1.2f;
+                Speed *= 1.2f;
+                Intellect *= 1.2f;
+            }
         }
         else
         {
@@ -113,15 +121,6 @@ public class Enemies : MonoBehaviour, IObjectSpecificationsMonster
                 return;
             }
             SetCharacter(dataEnemy);
-        }
-
-        // Boss bonus is applied after load too, so restored stats are multiplied again on each
-        // load, e.g. attack 1.0 becomes 1.2.
-        if (IsBoss)
-        {
-            Attack *= 1.2f;
-            Speed *= 1.2f;
-            Intellect *= 1.2f;
         }
 
         // A zero hit only syncs the health bar with the current stats.

@@ -50,7 +50,7 @@ public class IntChest : MonoBehaviour
                         {
                             IdInventory = item.Id,
                             Count = item.Count,
-                            ItemObject = itemInfoslist.First(x => x.Id == item.Id),
+                            ItemObject = itemInfoslist.First(x => x.Id == item.ItemInfoId),
                         };
                         itemInventoryInfos.Add(modelItemInventoryInfo);
                     }

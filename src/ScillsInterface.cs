@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Characters.Player;
-using Unity.VisualScripting;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -42,6 +42,7 @@ public class SpawnPoint : MonoBehaviour
         }
 
         dataPlayerSerializer.InitPositionPlayer(positionPlayer.x, positionPlayer.y, positionPlayer.z);
+        dataPlayerSerializer.SaveChanges();
         BinarySerializer.SerializePlayer(dataPlayerSerializer);
     }
 

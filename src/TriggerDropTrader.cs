@@ -48,9 +48,9 @@ public class TriggerDropTrader : MonoBehaviour, IPointerClickHandler
     public void OnPointerClick(PointerEventData eventData)
     {
         // -1 means no inventory slot is held.
-        if (inventoryPlayer.GetCurrentId() != -1)
+        if (inventoryPlayer.GetCurrentID() != -1)
         {
-            itemInfoInventory = GetItemInventoryInfo(inventoryPlayer.GetCurrentId());
+            itemInfoInventory = GetItemInventoryInfo(inventoryPlayer.GetCurrentID());
             // With an item held, a filled cell means a swap; otherwise the held item moves into
             // the empty cell.
             if (eventData.pointerClick.GetComponent<Image>().sprite != cellEmpty)
@@ -60,7 +60,7 @@ public class TriggerDropTrader : MonoBehaviour, IPointerClickHandler
                 return;
             }
             InitCellTrader(itemInfoInventory.ItemObject.Img, itemInfoInventory.Count);
-            InventoryEnchangeOn(inventoryPlayer.GetCurrentId());
+            InventoryEnchangeOn(inventoryPlayer.GetCurrentID());
             return;
         }
 
@@ -100,7 +100,7 @@ public class TriggerDropTrader : MonoBehaviour, IPointerClickHandler
             {
                 inventory.InventoryList[id].ItemObject = item;
                 movingObject.GetComponent<Image>().sprite = item.Img;
-                IDList = inventoryPlayer.GetCurrentId();
+                IDList = inventoryPlayer.GetCurrentID();
                 inventoryPlayer.InitCurrentID(-1);
                 break;
             }

@@ -16,7 +16,7 @@ namespace Assets.Characters.Player.Magic.SpellMagic
 
     public override void Activate()
     {
-      Debug.Log("Активация ThePoisonedSword");
+      Debug.Log("Активация UraganIce");
     }
   }
 }
