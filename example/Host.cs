@@ -71,8 +71,17 @@ public static class Host
     /// <summary>The active object of that name.</summary>
     public static GameObject Find(string name) => GameObject.Find(name) ?? throw new ArgumentException("no active object " + name);
 
+    /// <summary>A switched-off canvas over an object hides it from the pointer.</summary>
+    private static GameObject Shown(GameObject go)
+    {
+        for (Transform t = go.transform; t != null; t = t.parent)
+            if (t.GetComponent<Canvas>() is Canvas c && !c.enabled) throw new ArgumentException(go.name + " is on a hidden canvas");
+        return go;
+    }
+
     private static void Click(GameObject go)
     {
+        Shown(go);
         Button button = go.GetComponent<Button>();
         if (button != null)
         {
@@ -85,6 +94,7 @@ public static class Host
 
     private static void Pointer(GameObject go, bool enter)
     {
+        Shown(go);
         var data = new PointerEventData { pointerEnter = go };
         if (enter) foreach (IPointerEnterHandler h in go.GetComponents<IPointerEnterHandler>()) h.OnPointerEnter(data);
         else foreach (IPointerExitHandler h in go.GetComponents<IPointerExitHandler>()) h.OnPointerExit(data);
@@ -128,6 +138,7 @@ public static class Host
                 case Slider s: line += $" slider={s.value.ToString(CultureInfo.InvariantCulture)}"; break;
                 case Dropdown d: line += $" dropdown={d.value}" + (d.options.Count > d.value ? $" \"{d.options[d.value].text}\"" : ""); break;
                 case Toggle tg: line += $" toggle={tg.isOn}"; break;
+                case Canvas cv when !cv.enabled: line += " canvas(hidden)"; break;
                 case Button b: line += b.interactable ? " button" : " button(disabled)"; break;
             }
         }
