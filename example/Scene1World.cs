@@ -40,7 +40,7 @@ public static partial class Scenes
             ("swordColliderLeft", Blade("SwordLeft")), ("swordColliderUp", Blade("SwordUp")), ("swordColliderDown", Blade("SwordDown")));
         PlayerController controller = Kit.Add<PlayerController>(player, ("animator", animator), ("swordAttack", swordAttack),
             ("materialBase", material), ("materialLevelUp", new Material { name = "PlayerLevelUp" }));
-        Kit.Add<DamageCharacter>(player, ("physicCollider", body));
+        DamageCharacter damage = Kit.Add<DamageCharacter>(player, ("physicCollider", body));
         InventoryPlayer inv = player.AddComponent<InventoryPlayer>();
         GameObject zone = Kit.Obj("ZoneItem", player);
         Kit.Add<CircleCollider2D>(zone, ("isTrigger", true));
@@ -57,6 +57,9 @@ public static partial class Scenes
             ("txtMana", Kit.Text("ManaMaxStatText", stats)), ("txtSpeed", Kit.Text("SpeedText", stats)),
             ("txtIntellect", Kit.Text("IntellectText", stats)), ("txtLucky", Kit.Text("LuckyText", stats)),
             ("txtMoney", Kit.Text("MoneyText", stats)));
+
+        // The fallen player's way back: Reborn, at the checkpoint.
+        Kit.Button("RebornButton", ui, () => damage.Reborn());
 
         // A cell: an Image showing the item, its count text as a child (shown above one).
         GameObject Cell(string name, GameObject parent)

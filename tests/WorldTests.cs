@@ -134,6 +134,12 @@ public class WorldTests
         Vector3 at = player.transform.position;
         Game.Do("axis 1 0", "frames 10");
         Assert.Equal(at, player.transform.position);
+
+        Game.Do("axis 0 0", "click RebornButton");
+        Assert.Equal(PlayerCharacter.HealthMax, PlayerCharacter.Health);
+        Assert.False(player.GetComponent<Animator>().GetBool("IsDead"));
+        Assert.Equal(new Vector3(2, 1, 0), player.transform.position);
+        Assert.NotEmpty(BinarySerializer.DeserializePlayerInventory().items);
     }
 
     [Fact]
