@@ -84,10 +84,10 @@ public class LoadingSceneGame : MonoBehaviour
                         // other defeated enemy is killed.
                         if (mon != enemiesButtle.Enemies.PrefabName || isSaveDefeatedMonster)
                         {
+                            // Dead() removes the enemy from this same list, so the next one
+                            // moves to index i.
                             enemiesAll.Enemies[i].gameObject.GetComponent<Enemies>().Dead();
-                            // After RemoveAt the next element moves to index i and is skipped by
-                            // i++.
-                            enemiesAll.Enemies.RemoveAt(i);
+                            i--;
                         }
                     }
                 }
