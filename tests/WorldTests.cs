@@ -248,7 +248,9 @@ public class WorldTests
         Game.Do("key Escape");
         Assert.NotNull(GameObject.Find("PauseMenu"));
         Assert.Equal(0, Time.timeScale);
-        Game.Do("click Resume");
+        Game.Do("key Escape");
+        Assert.Null(GameObject.Find("PauseMenu"));
+        Game.Do("key Escape", "click Resume");
         Assert.Null(GameObject.Find("PauseMenu"));
         Assert.Equal(1, Time.timeScale);
 
