@@ -114,8 +114,8 @@ public static class Host
         Collider2D ca = a.GetComponent<Collider2D>(), cb = b.GetComponent<Collider2D>();
         if (message.Contains("Collision"))
         {
-            a.SendMessage(message, new Collision2D(cb, ca));
-            b.SendMessage(message, new Collision2D(ca, cb));
+            a.SendMessage(message, new Collision2D(cb));
+            b.SendMessage(message, new Collision2D(ca));
         }
         else
         {

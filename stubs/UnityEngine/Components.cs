@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum AnimatorUpdateMode { Normal = 0, AnimatePhysics = 1, UnscaledTime = 2 }
+    public enum AnimatorUpdateMode { Normal = 0, UnscaledTime = 2 }
 
     /// <summary>One clip event: when parameter is set to value, the methods are sent, one a frame.</summary>
     [Serializable]
@@ -36,7 +36,6 @@ namespace UnityEngine
         public void SetFloat(string name, float value) => Set(name, value);
         public void SetTrigger(string name) => Set(name, true);
         public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
-        public int GetInteger(string name) => parameters.TryGetValue(name, out object v) && v is int i ? i : 0;
         public float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0;
 
         private void Set(string name, object value)
@@ -63,7 +62,6 @@ namespace UnityEngine
     {
         public bool freezeRotation;
         public bool simulated = true;
-        public Vector2 velocity;
 
         public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
 
@@ -77,10 +75,7 @@ namespace UnityEngine
         public bool isTrigger;
     }
 
-    public class BoxCollider2D : Collider2D
-    {
-        public Vector2 size = Vector2.one;
-    }
+    public class BoxCollider2D : Collider2D { }
 
     public class CircleCollider2D : Collider2D
     {
@@ -89,15 +84,13 @@ namespace UnityEngine
 
     public class Collision2D
     {
-        public Collision2D(Collider2D collider, Collider2D otherCollider)
+        public Collision2D(Collider2D collider)
         {
             this.collider = collider;
-            this.otherCollider = otherCollider;
         }
 
         /// <summary>The other object's collider.</summary>
         public Collider2D collider { get; }
-        public Collider2D otherCollider { get; }
         public GameObject gameObject => collider.gameObject;
         public Transform transform => collider.transform;
     }
@@ -130,7 +123,7 @@ namespace UnityEngine
         public Sprite sprite;
         public Color color = Color.white;
         public bool flipX;
-        public Vector2 size = Vector2.one;
+        public Vector2 size = new Vector2(1, 1);
     }
 
     public class AudioSource : Behaviour

@@ -77,7 +77,7 @@ namespace UnityEngine
             objects.Clear(); components.Clear(); coroutines.Clear(); toDestroy.Clear(); timedDestroy.Clear();
             Resources.assets.Clear();
             Input.down.Clear(); Input.axes.Clear(); Input.mouse = false;
-            Time.timeScale = 1; Time.time = 0; Time.unscaledTime = 0;
+            Time.timeScale = 1; Time.time = 0;
             pendingScene = -1; QuitRequested = false; FrameCount = 0;
             Screen.Reset(); QualitySettings.level = 0;
         }
@@ -87,7 +87,6 @@ namespace UnityEngine
         {
             FrameCount++;
             Time.time += Time.deltaTime;
-            Time.unscaledTime += Time.unscaledDeltaTime;
             List<Component> due;
             while ((due = Behaviours().Where(b => !b.started).ToList()).Count > 0)
                 foreach (MonoBehaviour b in due)
@@ -269,7 +268,6 @@ namespace UnityEngine
             switch (c.waitingFor)
             {
                 case WaitForSeconds _ when Time.time < c.resumeAt: return;
-                case WaitForSecondsRealtime _ when Time.unscaledTime < c.resumeAt: return;
                 case Coroutine inner when !inner.done: return;
                 case AsyncOperation op when !op.isDone: return;
             }
@@ -286,7 +284,6 @@ namespace UnityEngine
                 c.waitingFor = y;
                 c.yieldFrame = FrameCount;
                 if (y is WaitForSeconds w) c.resumeAt = Time.time + w.seconds;
-                if (y is WaitForSecondsRealtime r) c.resumeAt = Time.unscaledTime + r.seconds;
                 return;
             }
             c.done = true;

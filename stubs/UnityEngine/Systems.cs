@@ -12,9 +12,7 @@ namespace UnityEngine
         public static float timeScale = 1;
         public static float fixedDeltaTime = 0.02f;
         public static float deltaTime => 0.02f * timeScale;
-        public static float unscaledDeltaTime => 0.02f;
         public static float time { get; internal set; }
-        public static float unscaledTime { get; internal set; }
     }
 
     public static class Input
@@ -26,17 +24,15 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool anyKeyDown => down.Count > 0 || mouse;
         public static float GetAxisRaw(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0;
-        public static float GetAxis(string axisName) => GetAxisRaw(axisName);
         public static bool GetMouseButtonDown(int button) => button == 0 && mouse;
         public static Vector3 mousePosition => Vector3.zero;
     }
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, Minus = 45,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        None = 0, Escape = 27, Minus = 45,
         A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12
+        F12 = 293
     }
 
     public static class Debug
@@ -130,7 +126,6 @@ namespace UnityEngine
 
         public int buildIndex => handle == Engine.activeHandle ? Engine.activeIndex : -1;
         public string name => buildIndex >= 0 ? "Scene" + buildIndex : "DontDestroyOnLoad";
-        public bool isLoaded => handle == Engine.activeHandle;
     }
 
     public class AsyncOperation : YieldInstruction
@@ -140,7 +135,6 @@ namespace UnityEngine
 
         public float progress { get; internal set; }
         public bool isDone => loaded;
-        public bool allowSceneActivation = true;
 
         internal IEnumerator<object> Run()
         {
@@ -149,7 +143,6 @@ namespace UnityEngine
                 progress += 0.3f;
                 yield return null;
             }
-            while (!allowSceneActivation) yield return null;
             progress = 1;
             SceneManagement.SceneManager.LoadScene(index);
             loaded = true;

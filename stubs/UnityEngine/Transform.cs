@@ -13,12 +13,9 @@ namespace UnityEngine
 
         [SerializeField] private Vector3 local;
         [SerializeField] private Vector3 scale = Vector3.one;
-        [SerializeField] private Quaternion localRot = Quaternion.identity;
 
         public Vector3 localPosition { get => local; set => local = value; }
         public Vector3 localScale { get => scale; set => scale = value; }
-        public Quaternion rotation { get => localRot; set => localRot = value; }
-        public Quaternion localRotation { get => localRot; set => localRot = value; }
 
         public Vector3 lossyScale => parentTransform is null ? scale : Vector3.Scale(parentTransform.lossyScale, scale);
 
@@ -51,16 +48,7 @@ namespace UnityEngine
             if (newParent != null && gameObject.activeInHierarchy) Engine.Wake(gameObject);
         }
 
-        public Transform GetChild(int index) => children[index];
-
         public int GetSiblingIndex() => parentTransform is null ? 0 : parentTransform.children.IndexOf(this);
-
-        public void SetSiblingIndex(int index)
-        {
-            if (parentTransform is null) return;
-            parentTransform.children.Remove(this);
-            parentTransform.children.Insert(index, this);
-        }
 
         /// <summary>A direct child by name, or a path "a/b"; active or not.</summary>
         public Transform Find(string n)
@@ -82,7 +70,5 @@ namespace UnityEngine
         public Vector2 anchorMin;
         public Vector2 anchorMax;
         public Vector2 pivot;
-        public Vector2 anchoredPosition;
-        public Vector2 sizeDelta;
     }
 }
