@@ -337,6 +337,8 @@ public class GameKeyboards : MonoBehaviour
                 if (statusFight == -1)
                 {
                     PlayerCharacter.Health -= (PlayerCharacter.HealthMax == 30) ? PlayerCharacter.Health * 0.2f : PlayerCharacter.Health * 0.7f;
+                    DataPlayerSerializer fight = BinarySerializer.DeserializePlayer();
+                    SaveDataPlayer(new Vector3(fight.PositionX, fight.PositionY, fight.PositionZ));
                     GameOver();
                     return;
                 }
@@ -362,8 +364,6 @@ public class GameKeyboards : MonoBehaviour
                         // frame on the same timer.
                         AddKoefKeyboards(GetHeshSetKeyboards());
                     }
-                    else
-                        isKeyboards = false;
                 }
             }
         }
@@ -427,7 +427,7 @@ public class GameKeyboards : MonoBehaviour
                 case 2:
                     // Only attack and defence turns give a point of mana and advance the spell
                     // cooldowns; flight gives nothing.
-                    PlayerCharacter.Mana++;
+                    PlayerCharacter.Mana = Math.Min(PlayerCharacter.Mana + 1, PlayerCharacter.ManaMax);
                     magicSlot.UpdateCallbackTime();
                     break;
             }
@@ -700,10 +700,10 @@ public class GameKeyboards : MonoBehaviour
                         return false;
                     }
                 case AttributeSpell.InfoSpellHelp.InfoSpellHelps.Freezing:
-                    renderEnemy.color = Color_UI.ColorGameFreezing;
+                    renderEnemy.color = isActivate ? Color_UI.ColorGameFreezing : Color_UI.ColorGameOriginPerson;
                     // Rollback counts the turns to skip after this one, so Duration 3 makes the
                     // enemy skip 2 turns.
-                    enemy.Rollback = infoSpellHelpTemp.Duration - 1;
+                    enemy.Rollback = isActivate ? infoSpellHelpTemp.Duration - 1 : 0;
                     break;
                 case AttributeSpell.InfoSpellHelp.InfoSpellHelps.DefenseProc:
                     enemy.Defense += (-infoSpellHelpTemp.Effect / 100f * index);

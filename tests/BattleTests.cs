@@ -34,6 +34,10 @@ public class BattleTests
         for (int i = 1; i <= 6; i++) Game.Do("key " + Text("keyboard" + i + "Text"));
     }
 
+    /// <summary>In the world: the skills screen, the spell tree, IceDeath (damage, 2 turns of freezing) bought into slot 1.</summary>
+    private static void BuyIceDeath() => Game.Do("click ButtonSkills", "frames 2", "click ButtonTreeMagic",
+        "click IceDeath", "click ButtonBuy", "click ButtonUse", "click ButtonExitMagic", "click ButtonSkills", "frames 2");
+
     /// <summary>Runs frames until the condition holds (at most a minute of game time).</summary>
     private static void Until(Func<bool> done)
     {
@@ -83,6 +87,16 @@ public class BattleTests
     }
 
     [Fact]
+    public void J24_ASetPastTheLimitAddsNothingAndTheTimerStillEndsTheRound()
+    {
+        ReachBattle();
+        Game.Do("click ButtonAttack");
+        for (int set = 1; set <= 7; set++) TypeRound();
+        Assert.Equal("55%", Text("RatioText"));
+        Until(() => Enabled("ButtonAttack"));
+    }
+
+    [Fact]
     public void J25_VictoryGivesExpSavesAndLeavesTheLootInTheWorld_DefeatReturnsToTheWorld()
     {
         // A boss one hit from death, who never blocks.
@@ -114,11 +128,15 @@ public class BattleTests
     public void J26_TheRunRoundTypedInTimeEndsTheBattle()
     {
         ReachBattle();
+        DataPlayerSerializer fight = BinarySerializer.DeserializePlayer();
         Game.Do("click ButtonRun");
         Assert.Equal("10", Text("TimeText"));
         TypeRound();
         Game.Do("frames 2");
         Assert.Equal(1, Scene);
+        DataPlayerSerializer save = BinarySerializer.DeserializePlayer();
+        Assert.Equal(fight.Health * 0.8f, save.Health, 3);
+        Assert.Equal((fight.PositionX, fight.PositionY), (save.PositionX, save.PositionY));
         Assert.NotNull(GameObject.Find("BossGhost"));
         Assert.Null(Resources.Load<EnemyButtle>("Enemies/Buttle/EnemyButtle").Enemies);
     }
@@ -126,9 +144,7 @@ public class BattleTests
     [Fact]
     public void J27_ABossSpellCostsManaFreezesTheEnemyAndItsIconsCountDown()
     {
-        // In the world: the skills screen, the spell tree, IceDeath (damage, 2 turns of freezing) bought into slot 1.
-        Enemies boss = ReachBattle(() => Game.Do("click ButtonSkills", "frames 2", "click ButtonTreeMagic",
-            "click IceDeath", "click ButtonBuy", "click ButtonUse", "click ButtonExitMagic", "click ButtonSkills", "frames 2"));
+        Enemies boss = ReachBattle(BuyIceDeath);
         TMP_Text cooldown = Game.Find("ButtonSlot1").transform.Find("Callback/Text").GetComponent<TMP_Text>();
         Assert.Equal("10", Text("ManaText"));
         Game.Do("click ButtonSlot1");
@@ -168,5 +184,19 @@ public class BattleTests
         Until(() => Text("NameText") == boss.Name);
         Assert.True(boss.Attack > attack || boss.Defense > defense);
         Assert.Null(GameObject.Find("DamageMagicFreezing"));
+    }
+
+    [Fact]
+    public void J27_TheFreezeEndsWithItsIcon_TheEnemyPlaysEveryTurnAfter()
+    {
+        Enemies boss = ReachBattle(BuyIceDeath);
+        Game.Do("click ButtonSlot1");
+        for (int turn = 1; turn <= 3; turn++)
+        {
+            float attack = boss.Attack, defense = boss.Defense;
+            Game.Do("click ButtonDefense+");
+            Until(() => Enabled("ButtonAttack"));
+            Assert.Equal(turn > 1, boss.Attack > attack || boss.Defense > defense);
+        }
     }
 }
