@@ -10,11 +10,9 @@ public static partial class GameAssets
         RegisterItems();
         RegisterWorld();
         RegisterSpells();
-        RegisterBattle();
     }
 
     static partial void RegisterItems();
     static partial void RegisterWorld();
     static partial void RegisterSpells();
-    static partial void RegisterBattle();
 }

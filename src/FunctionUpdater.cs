@@ -23,15 +23,10 @@ public class FunctionUpdater : MonoBehaviour
     }
 
     /// <summary>
-    /// Destroys the updater's object. The action is dropped at once, so it is not called again even
-    /// later in the same frame; a null or already destroyed updater is ignored.
+    /// Destroys the updater's object at the end of the frame.
     /// </summary>
     public static void DestroyUpdater(FunctionUpdater functionUpdater)
     {
-        if (functionUpdater == null)
-            return;
-
-        functionUpdater.updateFunc = null;
         Destroy(functionUpdater.gameObject);
     }
 

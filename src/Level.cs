@@ -38,8 +38,6 @@ public class Level
     /// </summary>
     public int GetExpToNextLevel(int level)
     {
-        if (level < 0)
-            level = 0;
         return EXP_STEP * (level + 1);
     }
 

@@ -14,7 +14,6 @@ public class LevelAnimation
     private const float SECONDS_PER_LEVEL = 1f;
 
     private Level levelSystem;
-    private FunctionUpdater functionUpdater;
     private bool isAnimating;
 
     // Показанные уровень и опыт
@@ -30,15 +29,12 @@ public class LevelAnimation
         levelSystem.OnExperienceChanged += LevelSystem_OnChanged;
         levelSystem.OnLevelChanged += LevelSystem_OnChanged;
 
-        functionUpdater = FunctionUpdater.Create(Update);
+        FunctionUpdater.Create(Update);
     }
 
     private void LevelSystem_OnChanged(object sender, EventArgs e)
     {
         isAnimating = true;
-        // Один апдейтер на всю сцену; если его объект уничтожен (сцену выгрузили), создаём заново
-        if (functionUpdater == null)
-            functionUpdater = FunctionUpdater.Create(Update);
     }
 
     /// <summary>

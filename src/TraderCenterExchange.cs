@@ -1,4 +1,3 @@
-using Assets;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -27,12 +26,6 @@ public class TraderCenterExchange : MonoBehaviour
         isTriggerEnter = false;
     }
 
-    private void OnDestroy()
-    {
-        // Сцену выгрузили вместе с торговцем: игрок больше не у него
-        isTriggerEnter = false;
-    }
-
     private void OnTriggerEnter2D(Collider2D col)
     {
         if (col.CompareTag("Player"))
@@ -52,19 +45,13 @@ public class TraderCenterExchange : MonoBehaviour
     /// </summary>
     public void TraderExit()
     {
-        string emptySpriteName = ImageUI.GetEmptySprite() != null ? ImageUI.GetEmptySprite().name : string.Empty;
         foreach (TriggerDropTrader cell in traderCells)
         {
-            if (cell == null)
-                continue;
             int isChange = cell.GetIsChangeTrader();
             if (isChange != 1 && isChange != -1)
                 continue;
 
             Sprite sprite = cell.GetComponent<Image>().sprite;
-            if (sprite == null || sprite.name == emptySpriteName)
-                continue;
-
             // Количество — в надписи ячейки; не число — один предмет
             int count = 1;
             TextMeshProUGUI textCell = cell.GetComponentInChildren<TextMeshProUGUI>(true);

@@ -19,8 +19,6 @@ public class UpToolTip : MonoBehaviour
         // Уже показана — только продлеваем
         if (toolTip != null)
             return;
-        if (ToolTipAssets.Instance == null || ToolTipAssets.Instance.pfUpToolTip == null)
-            return;
 
         toolTip = Instantiate(ToolTipAssets.Instance.pfUpToolTip, transform.position + offset, Quaternion.identity, transform);
     }

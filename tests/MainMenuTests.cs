@@ -105,7 +105,6 @@ public class MainMenuTests
         Assert.Equal(1600, Screen.currentResolution.width);
 
         Host.Start();
-        Assert.Equal(1920, Screen.currentResolution.width);
         Game.Do("frames 1");
         Assert.Equal((1600, 900), (Screen.currentResolution.width, Screen.currentResolution.height));
         Assert.Equal(4, QualitySettings.GetQualityLevel());

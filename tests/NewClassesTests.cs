@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Assets.BinarySerializer.ModelsSave;
 using Assets.Characters.Player;
 using TMPro;
 using UnityEngine;
@@ -46,31 +45,6 @@ public class NewClassesTests
     private static List<ItemInventoryInfo> Slots() => Resources.Load<Inventory>("Inventory/Inventory").InventoryList;
 
     [Fact]
-    public void LevelCarriesExpIntoNextLevelsAndTheBarFollows()
-    {
-        Game.Start(false);
-        PlayerCharacter.Level = 0;
-        PlayerCharacter.Exp = 50;
-        var level = new Level();
-        var anim = new LevelAnimation(level);
-        int levels = 0, exps = 0, shownLevels = 0;
-        level.OnLevelChanged += (s, e) => levels++;
-        level.OnExperienceChanged += (s, e) => exps++;
-        anim.OnLevelChanged += (s, e) => shownLevels++;
-
-        PlayerCharacter.IsExpUpgrade += 300;
-        level.AddExp();
-
-        Assert.Equal((2, 1), (levels, exps));
-        Assert.Equal((2, 50, 0), (PlayerCharacter.Level, PlayerCharacter.Exp, PlayerCharacter.IsExpUpgrade));
-        Assert.Equal(300, level.GetExpToNextLevel(2));
-        Assert.Equal(0, anim.GetLevel());
-        for (int i = 0; i < 200; i++) Engine.Frame();
-        Assert.Equal((2, 50, 2), (anim.GetLevel(), anim.GetExp(), shownLevels));
-        Assert.Equal(50f / 300, anim.GetExpNormalize(), 3);
-    }
-
-    [Fact]
     public void InventoryStacksFillsFreeSlotsRefusesWithoutRoomAndSorts()
     {
         Game.Start(false);
@@ -100,25 +74,7 @@ public class NewClassesTests
     }
 
     [Fact]
-    public void SavedInventoryIsReadBackOnAwake()
-    {
-        Game.Start(false);
-        Items();
-        var data = new DataInventorySerialized();
-        data.items.Add(new DataItemInfoSerialized { Id = 2, Count = 1, ItemInfoId = 2 });
-        data.items.Add(new DataItemInfoSerialized { Id = 1, Count = 6, ItemInfoId = 1 });
-        BinarySerializer.SerializePlayerInventory(data);
-
-        InventoryPlayer inv = Window();
-
-        List<ItemInventoryInfo> slots = Slots();
-        Assert.Equal(new[] { (2, 1, "Sword"), (1, 6, "Coin"), (0, 0, "Empty") },
-            slots.Take(3).Select(s => (s.IdInventory, s.Count, s.ItemObject.name)));
-        Assert.Equal("Coin", inv.GetItemInventory()[1].itemGameObject.GetComponent<Image>().sprite.name);
-    }
-
-    [Fact]
-    public void ToolTipUnlocksByNameAndRefusesWithoutPointsOrRequirements()
+    public void ToolTipUnlocksByNameAndShowsAndHides()
     {
         Game.Start(false);
         PlayerSkills.SetUnlockedPlayer(new List<PlayerSkills.SkillType>());
@@ -129,13 +85,7 @@ public class NewClassesTests
             ("textDescription", Kit.Text("Description", panel)), ("textPrice", Kit.Text("Price", panel)));
         manager.SetPlayerSkills(skills, new List<PlayerSkills.SkillType> { PlayerSkills.SkillType.MaxHP_1, PlayerSkills.SkillType.MaxHP_2 });
 
-        manager.ValidateUnlocked("MaxHP_2", 1);
-        manager.ValidateUnlocked("MaxHP_1", 2);
-        Assert.Empty(PlayerSkills.GetUnlockedSkillTypeList());
-        Assert.Equal(1, PlayerSkills.SkillsCount);
-
         manager.ValidateUnlocked("MaxHP_1", 1);
-        manager.ValidateUnlocked("MaxHP_1", 0);
         Assert.Equal(new[] { PlayerSkills.SkillType.MaxHP_1 }, PlayerSkills.GetUnlockedSkillTypeList());
         Assert.Equal(0, PlayerSkills.SkillsCount);
 

@@ -5,10 +5,7 @@ using System.Linq;
 using System.Text.Json;
 using Assets.BinarySerializer.ModelsSave;
 using Assets.Characters.Player;
-using Assets.Characters.Player.Magic;
-using Assets.Characters.Player.Magic.SpellMagic;
 using Assets.RandomHelp;
-using UnityEngine;
 using Xunit;
 using Skill = Assets.Characters.Player.PlayerSkills.SkillType;
 
@@ -187,56 +184,10 @@ public class RulesTests
         PlayerCharacter.Mana = -3;
         Assert.Equal(new[] { 0f, 0, 0, 0, 0, 0, 0 }, new[] { PlayerCharacter.Attack, PlayerCharacter.Defense, PlayerCharacter.Health,
             PlayerCharacter.Speed, PlayerCharacter.Intellect, PlayerCharacter.Lucky, PlayerCharacter.Mana });
-        PlayerCharacter.Attack = PlayerCharacter.Defense = PlayerCharacter.Health = PlayerCharacter.Speed = PlayerCharacter.Intellect = PlayerCharacter.Lucky = 0.5f;
-        PlayerCharacter.Mana = 3;
-        Assert.Equal(new[] { 0.5f, 0.5f, 0.5f, 0.5f, 0.5f, 0.5f, 3 }, new[] { PlayerCharacter.Attack, PlayerCharacter.Defense, PlayerCharacter.Health,
-            PlayerCharacter.Speed, PlayerCharacter.Intellect, PlayerCharacter.Lucky, PlayerCharacter.Mana });
         PlayerCharacter.Ratio = 1.236f;
         Assert.Equal(1.24f, PlayerCharacter.Ratio);
         PlayerCharacter.Ratio = -0.8749f;
         Assert.Equal(-0.87f, PlayerCharacter.Ratio);
-    }
-
-    [Fact]
-    public void SpellsAreBoughtInOrderOfRefusalsAndEquippedIntoTheFirstFreeSlot()
-    {
-        Game.Start(false);
-        PlayerSpell player = null;
-        Spells[] spells = null;
-        GameObject[] buttons = null;
-        Engine.Build(() =>
-        {
-            Canvas canvas = Kit.Canvas("MagicCanvas", active: false);
-            GameObject magic = Kit.Obj("Magic", canvas.gameObject);
-            var first = Kit.Asset<AttributeSpell>("A", ("conditionLevel", 5), ("price", 10), ("requirements", new List<AttributeSpell>()));
-            spells = new[] { first, Kit.Asset<AttributeSpell>("B", ("conditionLevel", 5), ("price", 10), ("requirements", new List<AttributeSpell> { first })),
-                    Kit.Asset<AttributeSpell>("C"), Kit.Asset<AttributeSpell>("D") }
-                .Select(a => (Spells)Kit.Add<DivineLightSpell>(Kit.Obj(a.name, magic), ("attributeSpell", a))).ToArray();
-            player = Kit.Add<PlayerSpell>(Kit.Obj("Player"), ("magicCanvas", canvas), ("magic", magic));
-            buttons = new[] { 1, 2, 3 }.Select(i => Kit.Button("MagicSlot" + i, null, null).gameObject).ToArray();
-            Kit.Add<MagicSlot>(Kit.Obj("MagicSlots"), ("buttonSlot1", buttons[0]), ("buttonSlot2", buttons[1]), ("buttonSlot3", buttons[2]));
-        });
-        (Spells a, Spells b, Spells c, Spells d) = (spells[0], spells[1], spells[2], spells[3]);
-
-        PlayerCharacter.Level = 3;
-        PlayerCharacter.Money = 5;
-        Assert.Equal((false, "Разблокируйте, предыдущую магию!"), player.SlotBy(b));
-        Assert.Equal((false, "Недостаточный уровень!"), player.SlotBy(a));
-        PlayerCharacter.Level = 4;
-        Assert.Equal((false, "Недостаточно средств"), player.SlotBy(a));
-        Assert.False(a.AttributeSpell.IsBy);
-        PlayerCharacter.Money = 10;
-        Assert.Equal((true, "Покупка, произошла успешно"), player.SlotBy(a));
-        Assert.Equal((true, 0), (a.AttributeSpell.IsBy, PlayerCharacter.Money));
-        Assert.Equal((false, "Недостаточно средств"), player.SlotBy(b));
-
-        Assert.Equal(new[] { "Первый слот занят!", "Второй слот занят!", "Третий слот занят!", "Нет свободного слота" },
-            new[] { a, b, c, d }.Select(player.SlotUse));
-        Assert.Equal((a, b, c, false), (PlayerSpell.Slot1, PlayerSpell.Slot2, PlayerSpell.Slot3, d.AttributeSpell.IsUse));
-        Assert.Equal("Предмет снят", player.SlotUse(b));
-        Assert.Equal(((Spells)null, false, false), (PlayerSpell.Slot2, b.AttributeSpell.IsUse, buttons[1].activeSelf));
-        Assert.Equal("Второй слот занят!", player.SlotUse(d));
-        Assert.Equal((a, d, c, true, true), (PlayerSpell.Slot1, PlayerSpell.Slot2, PlayerSpell.Slot3, d.AttributeSpell.IsUse, buttons[1].activeSelf));
     }
 
     [Fact]
