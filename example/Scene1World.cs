@@ -208,11 +208,12 @@ public static partial class Scenes
         Monster("Ghost", "Ghost", 8, 3);
         Monster("BossGhost", "Ghost", 12, 0, boss: true);
 
-        // Keyboard: the world's keys and the inventory button.
+        // Keyboard: the world's keys, the inventory button and the window's close button.
         Keyboard keyboard = Kit.Add<Keyboard>(Kit.Obj("Keyboard"), ("menu", menu), ("inventory", window),
             ("canvasEnterTrader", traderCanvas), ("traderCenterExchange", exchange), ("inv", inv), ("player", controller),
             ("zoneItemPlayer", zoneItem), ("miniMap", miniMap), ("toolTipPanelSkills", toolTipPanel));
         inventoryButton.onClick.AddListener(() => keyboard.MouseOnInventory(true));
+        Kit.Text("InventoryCloseText", Kit.Button("InventoryClose", window, () => keyboard.MouseOnInventory(false)).gameObject, "Закрыть");
 
         // Wakes after the monsters: it restores the player and removes the defeated ones.
         Kit.Obj("LoadingSceneGame").AddComponent<LoadingSceneGame>();

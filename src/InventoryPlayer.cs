@@ -35,6 +35,8 @@ public class InventoryPlayer : MonoBehaviour
     private Inventory inventory;
     private ItemInfo[] itemInfos;
     private List<ItemInventoryObject> items = new List<ItemInventoryObject>();
+    // Список, из которого нарисованы ячейки
+    private List<ItemInventoryInfo> shownList;
 
     // Номер взятой ячейки, -1 — ничего не взято
     private int currentID = -1;
@@ -102,7 +104,7 @@ public class InventoryPlayer : MonoBehaviour
     /// </summary>
     public void InventoryUpdateVisual()
     {
-        List<ItemInventoryInfo> list = GetShownList();
+        List<ItemInventoryInfo> list = shownList = GetShownList();
         ReleaseCurrent();
         for (int i = 0; i < items.Count; i++)
         {
@@ -112,13 +114,13 @@ public class InventoryPlayer : MonoBehaviour
     }
 
     /// <summary>
-    /// Writes the cells back into the shown list; with a chest open the first 20 slots also go back
-    /// to the player's Inventory.
+    /// Writes the cells back into the list they were drawn from; drawn from a chest's list, the first
+    /// 20 slots also go back to the player's Inventory.
     /// </summary>
     public void UpdateInventory()
     {
         ItemInventoryList chestList = GetFilledChestList();
-        if (chestList != null)
+        if (chestList != null && chestList.ItemInventoryLists == shownList)
         {
             for (int i = 0; i < items.Count && i < chestList.ItemInventoryLists.Count; i++)
                 chestList.UpdateValues(i, items[i], itemInfos);
@@ -245,7 +247,10 @@ public class InventoryPlayer : MonoBehaviour
         currentItem = null;
         SetMovingSprite(GetEmptySprite());
         if (held >= 0 && held < items.Count)
+        {
+            ReadSlot(held, GetShownList());
             DrawCell(held);
+        }
     }
 
     private void SetMovingSprite(Sprite sprite)
@@ -259,8 +264,12 @@ public class InventoryPlayer : MonoBehaviour
         return currentID;
     }
 
+    /// <summary>
+    /// Releases the held cell (a trader or item cell has moved its item through the lists), then holds id.
+    /// </summary>
     public void InitCurrentID(int id)
     {
+        ReleaseCurrent();
         currentID = id;
     }
 

@@ -128,11 +128,12 @@ public class Keyboard : MonoBehaviour
         }
     }
 
-    //Открыть инвентарь
+    //Открыть или закрыть инвентарь: открытый останавливает время
     public void MouseOnInventory(bool active)
     {
         inventory.SetActive(active);
-        Time.timeScale = 0;
+        Time.timeScale = active ? 0 : 1;
+        inv.InventoryUpdateVisual();
     }
 
 }

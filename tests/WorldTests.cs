@@ -181,6 +181,16 @@ public class WorldTests
     }
 
     [Fact]
+    public void J12_Chest_ItKeepsItsItemsAndAnItemTakenOutStaysOut()
+    {
+        NewWorld();
+        Game.Do("click InventoryButton", "enter Player Chest", "key E", "frames 2", "key I", "key I");
+        Assert.Equal("Shield", Sprite("ChestCell0"));
+        Game.Do("click Cell0", "click ItemCell", "click UseItem", "key I", "key I");
+        Assert.Equal("FillWhiteRectangle", Sprite("Cell0"));
+    }
+
+    [Fact]
     public void J13_TraderAndItemCells_ItemsGoAndComeBackAPotionHealsAndAnItemDrops()
     {
         NewWorld();
@@ -319,5 +329,16 @@ public class WorldTests
         Assert.Equal(0, Time.timeScale);
         Game.Do("key F12");
         Assert.True(Engine.QuitRequested);
+    }
+
+    [Fact]
+    public void J23_InventoryCloseClosesTheWindowAndTimeRuns()
+    {
+        NewWorld();
+        Game.Do("click InventoryButton", "click InventoryClose");
+        Assert.Null(GameObject.Find("InventoryWindow"));
+        Assert.Equal(1, Time.timeScale);
+        Game.Do("key Escape");
+        Assert.NotNull(GameObject.Find("PauseMenu"));
     }
 }
