@@ -131,6 +131,12 @@ public class Keyboard : MonoBehaviour
     //Открыть или закрыть инвентарь: открытый останавливает время
     public void MouseOnInventory(bool active)
     {
+        //Закрытие, как и "I", возвращает ячейки игрока из сундука
+        if (!active)
+        {
+            inv.UpdateInventory();
+            inv.allItemInventoryList[inv.IDLIST].Remove(inv.maxCountPlayer);
+        }
         inventory.SetActive(active);
         Time.timeScale = active ? 0 : 1;
         inv.InventoryUpdateVisual();

@@ -188,6 +188,8 @@ public class WorldTests
         Assert.Equal("Shield", Sprite("ChestCell0"));
         Game.Do("click Cell0", "click ItemCell", "click UseItem", "key I", "key I");
         Assert.Equal("FillWhiteRectangle", Sprite("Cell0"));
+        Game.Do("click InventoryClose");
+        Assert.Equal((2, 3), (ChestSlot(1).IdInventory, ChestSlot(1).Count));
     }
 
     [Fact]
