@@ -87,7 +87,6 @@ public static partial class Scenes
         for (int i = 0; i < 10; i++) cells[20 + i] = Cell("ChestCell" + i, chestPanel);
         Kit.Set(inv, "backGroundChest", chestPanel);
         Kit.Set(inv, "IDLIST", 0);
-        Kit.Set(inv, "maxCount", cells.Length);
         Kit.Set(inv, "cells", cells);
         Kit.Set(inv, "movingObject", moving);
         TriggerDropTrader itemCell = ItemCell("ItemCell", window);

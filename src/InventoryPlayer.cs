@@ -50,8 +50,6 @@ public class InventoryPlayer : MonoBehaviour
 
         LoadInventory();
 
-        if (cells == null)
-            cells = new GameObject[0];
         maxCount = cells.Length;
 
         // Ячейки окна: нажатие берёт или кладёт предмет
@@ -77,22 +75,18 @@ public class InventoryPlayer : MonoBehaviour
 
     /// <summary>
     /// Reads the saved inventory into the asset, each slot's item by its ItemInfoId. With no save
-    /// the asset keeps its slots; an unknown item or a count of 0 makes the slot empty.
+    /// the asset keeps its slots.
     /// </summary>
     private void LoadInventory()
     {
         DataInventorySerialized data = BinarySerializer.DeserializePlayerInventory();
-        for (int i = 0; i < data.items.Count && i < inventory.InventoryList.Count; i++)
+        for (int i = 0; i < data.items.Count; i++)
         {
             DataItemInfoSerialized saved = data.items[i];
-            ItemInfo item = GetItemInfo(saved.ItemInfoId);
-            if (item == null || saved.Count <= 0)
-                item = GetItemInfo(0);
-
             ItemInventoryInfo slot = inventory.InventoryList[i];
-            slot.IdInventory = item != null ? item.Id : 0;
-            slot.Count = slot.IdInventory == 0 ? 0 : saved.Count;
-            slot.ItemObject = item;
+            slot.IdInventory = saved.Id;
+            slot.Count = saved.Count;
+            slot.ItemObject = GetItemInfo(saved.ItemInfoId);
         }
     }
 
@@ -143,8 +137,6 @@ public class InventoryPlayer : MonoBehaviour
     public void InventoryElementVisualAdd(int first, int id, ItemInventoryObject item)
     {
         int index = first + id;
-        if (index < 0 || index >= items.Count)
-            return;
         items[index].idInventory = item.idInventory;
         items[index].count = item.count;
         DrawCell(index);
