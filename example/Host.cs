@@ -53,10 +53,7 @@ public static class Host
             case "set": SetValue(Find(arg), p[2]); break;
             case "enter": Contact(Find(arg), Find(p[2]), "OnTriggerEnter2D"); break;
             case "exit": Contact(Find(arg), Find(p[2]), "OnTriggerExit2D"); break;
-            case "touch":
-                Contact(Find(arg), Find(p[2]), "OnCollisionEnter2D");
-                Contact(Find(arg), Find(p[2]), "OnCollisionStay2D");
-                break;
+            case "touch": Contact(Find(arg), Find(p[2]), "OnCollisionEnter2D", "OnCollisionStay2D"); break;
             case "show": Show(Find(arg).transform, ""); return;
             default: throw new ArgumentException("unknown command " + p[0]);
         }
@@ -68,8 +65,14 @@ public static class Host
         for (int i = 0; i < n && !Engine.QuitRequested; i++) Engine.Frame();
     }
 
-    /// <summary>The active object of that name.</summary>
-    public static GameObject Find(string name) => GameObject.Find(name) ?? throw new ArgumentException("no active object " + name);
+    /// <summary>The active object of that name, or at that path ("Ghost/DetectionZone"), as the engine's Find takes one.</summary>
+    public static GameObject Find(string name)
+    {
+        string[] path = name.Split(new[] { '/' }, 2);
+        GameObject go = GameObject.Find(path[0]);
+        if (go != null && path.Length > 1) go = go.transform.Find(path[1])?.gameObject;
+        return go != null && go.activeInHierarchy ? go : throw new ArgumentException("no active object " + name);
+    }
 
     /// <summary>A switched-off canvas over an object hides it from the pointer.</summary>
     private static GameObject Shown(GameObject go)
@@ -109,18 +112,25 @@ public static class Host
         else throw new ArgumentException(go.name + " has no slider, dropdown or toggle");
     }
 
-    private static void Contact(GameObject a, GameObject b, string message)
+    /// <summary>A and B meet in the next frame; the physics step after it reports the contact (so a blade
+    /// that a swing turned on is on), to enabled colliders on active objects only.</summary>
+    private static void Contact(GameObject a, GameObject b, params string[] messages)
     {
+        Frames(1);
         Collider2D ca = a.GetComponent<Collider2D>(), cb = b.GetComponent<Collider2D>();
-        if (message.Contains("Collision"))
+        if (!ca || !cb || !ca.isActiveAndEnabled || !cb.isActiveAndEnabled) return;
+        foreach (string message in messages)
         {
-            a.SendMessage(message, new Collision2D(cb));
-            b.SendMessage(message, new Collision2D(ca));
-        }
-        else
-        {
-            a.SendMessage(message, cb);
-            b.SendMessage(message, ca);
+            if (message.Contains("Collision"))
+            {
+                a.SendMessage(message, new Collision2D(cb));
+                b.SendMessage(message, new Collision2D(ca));
+            }
+            else
+            {
+                a.SendMessage(message, cb);
+                b.SendMessage(message, ca);
+            }
         }
     }
 
@@ -132,12 +142,13 @@ public static class Host
         {
             switch (c)
             {
-                case TMP_Text text: line += $" text=\"{text.text}\""; break;
+                case TMP_Text text: line += $" text=\"{text.text}\" color={text.color}"; break;
                 case Image img: line += $" image={img.sprite?.name} color={img.color} fill={img.fillAmount.ToString(CultureInfo.InvariantCulture)}"; break;
-                case SpriteRenderer sr: line += $" sprite={sr.sprite?.name} color={sr.color}"; break;
+                case SpriteRenderer sr: line += $" sprite={sr.sprite?.name} color={sr.color} position={(Vector2)go.transform.position}"; break;
                 case Slider s: line += $" slider={s.value.ToString(CultureInfo.InvariantCulture)}"; break;
                 case Dropdown d: line += $" dropdown={d.value}" + (d.options.Count > d.value ? $" \"{d.options[d.value].text}\"" : ""); break;
                 case Toggle tg: line += $" toggle={tg.isOn}"; break;
+                case AudioSource a: line += $" volume={a.volume:0.###} pitch={a.pitch:0.###} stereoPan={a.panStereo:0.###} spatialBlend={a.spatialBlend:0.###}"; break;
                 case Canvas cv when !cv.enabled: line += " canvas(hidden)"; break;
                 case Button b: line += b.interactable ? " button" : " button(disabled)"; break;
             }

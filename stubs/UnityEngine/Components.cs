@@ -65,7 +65,7 @@ namespace UnityEngine
 
         public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
 
-        public void MovePosition(Vector2 target) => position = target;
+        public void MovePosition(Vector2 target) { if (simulated) position = target; }
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force) { }
         public int Cast(Vector2 direction, ContactFilter2D contactFilter, List<RaycastHit2D> results, float distance) => 0;
     }
