@@ -65,9 +65,7 @@ public class DamageCharacter : MonoBehaviour, IDamageble
         set
         {
             target = value;
-            // Physics simulation is switched off whatever value is passed, while the collider
-            // follows the value.
-            rb.simulated = false;
+            rb.simulated = value;
             physicCollider.enabled = value;
         } 
     }
@@ -117,6 +115,7 @@ public class DamageCharacter : MonoBehaviour, IDamageble
 
         PlayerCharacter.Health = PlayerCharacter.HealthMax;
         animator.SetBool("IsDead", false);
+        Targetable = true;
         // Moves the player with localPosition, so the spawn coordinates are relative to the
         // parent. Z becomes 0.
         transform.localPosition = new Vector3(spawnPoint.X, spawnPoint.Y);

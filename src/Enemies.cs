@@ -239,6 +239,7 @@ public class Enemies : MonoBehaviour, IObjectSpecificationsMonster
         {
             // Each saved pair is (index into item, count).
             itemCount.Add(new EnemiesItemWorld(this.item[item.Item1], item.Item2));
+            itemCountData.Add(item);
         }
     }
 
@@ -262,8 +263,8 @@ public class Enemies : MonoBehaviour, IObjectSpecificationsMonster
             // Random.Next has an exclusive upper bound: 1–4 potions here, 1–2 below.
             var a = rand.Next(1, 5);//Зелье 1
             itemCount.Add(new EnemiesItemWorld(item[1], a));
-            // Only slimes record itemCountData, the (index, count) pairs that SetCharacter reads
-            // back.
+            // Each drop records in itemCountData its (index, count) pair, which the save writes
+            // and SetCharacter reads back.
             itemCountData.Add((1, a));
         }
 
@@ -300,27 +301,34 @@ public class Enemies : MonoBehaviour, IObjectSpecificationsMonster
         //Item
         if (Randoms.Probability(100))
         {
-            itemCount.Add(new EnemiesItemWorld(item[1], rand.Next(5, 10)));
+            var a = rand.Next(5, 10);
+            itemCount.Add(new EnemiesItemWorld(item[1], a));
+            itemCountData.Add((1, a));
         }
 
         if (Randoms.Probability(50))
         {
-            itemCount.Add(new EnemiesItemWorld(item[2], rand.Next(3, 5)));
+            var a = rand.Next(3, 5);
+            itemCount.Add(new EnemiesItemWorld(item[2], a));
+            itemCountData.Add((2, a));
         }
 
         if (Randoms.Probability(30))
         {
             itemCount.Add(new EnemiesItemWorld(item[5], 1));
+            itemCountData.Add((5, 1));
         }
 
         if (Randoms.Probability(30))
         {
             itemCount.Add(new EnemiesItemWorld(item[4], 1));
+            itemCountData.Add((4, 1));
         }
 
         if (Randoms.Probability(1))
         {
             itemCount.Add(new EnemiesItemWorld(item[3], 1));
+            itemCountData.Add((3, 1));
         }
         // Final Item
     }

@@ -94,16 +94,14 @@ public class EquipmentInterface : MonoBehaviour
 
         string nameImage = sprite.name;
 
-        // Clears the "in use" state first, so a sprite that matches no sword leaves the slot shown
-        // as unused.
+        // Clears the "in use" state, the bonus and the item first, so a sprite that matches no
+        // sword leaves the slot unused, as the empty one.
         IsUseItemRightEquipment(false);
+        PlayerEquipment.Attack = 0;
+        PlayerEquipment.itemAttack = null;
         //Обновление
         if (nameImage == ImageUI.GetEmptySprite().name)
         {
-            // An empty slot resets the bonus to zero. A non-matching sprite leaves the previous
-            // Attack and itemAttack in place.
-            PlayerEquipment.Attack = 0;
-            PlayerEquipment.itemAttack = null;
             return;
         }
 
@@ -134,14 +132,12 @@ public class EquipmentInterface : MonoBehaviour
         string nameImage = sprite.name;
 
         IsUseItemLeftEquipment(false);
+        PlayerEquipment.Defense = 0;
+        PlayerEquipment.itemDefense = null;
 
         //Обновление
         if (nameImage == ImageUI.GetEmptySprite().name)
         {
-            // The empty armour slot sets Defense to zero. A sprite that matches nothing keeps the
-            // old value.
-            PlayerEquipment.Defense = 0;
-            PlayerEquipment.itemDefense = null;
             return;
         }
         foreach (var item in items)

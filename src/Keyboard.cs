@@ -62,8 +62,8 @@ public class Keyboard : MonoBehaviour
             return;
         }
 
-        //Если нажали на Esc - запускается меню (и закрывается, пока оно открыто)
-        if (Input.GetKeyDown(KeyCode.Escape) && (Time.timeScale != 0 || Menu.GameIsPaused))
+        //Если нажали на Esc - запускается меню
+        if (Input.GetKeyDown(KeyCode.Escape) && Time.timeScale != 0)
         {
             menu.MenuClick();
         }

@@ -62,6 +62,7 @@ public class Menu : MonoBehaviour
     public void QuitScene()
     {
         SaveMore();
+        Resume();
         // Saves first, so the progress is already written when the main menu, scene 0, loads.
         SceneManager.LoadScene(0);
     }

@@ -29,6 +29,9 @@ public class PlayerSpell : MonoBehaviour
             Slot2 = magic.transform.Find(data.Slot2)?.GetComponent<Spells>();
         if(data.Slot3 != null)
             Slot3 = magic.transform.Find(data.Slot3)?.GetComponent<Spells>();
+        // A restored slot's spell counts as bought and in use.
+        foreach (Spells spell in new[] { Slot1, Slot2, Slot3 })
+            if (spell != null) spell.AttributeSpell.IsBy = spell.AttributeSpell.IsUse = true;
     }
 
     /// <summary>

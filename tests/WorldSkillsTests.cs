@@ -116,6 +116,21 @@ public class WorldSkillsTests
     }
 
     [Fact]
+    public void ASpellRestoredIntoItsSlotAtTheNextRunIsBoughtAndInUse()
+    {
+        Game.Start();
+        World();
+        BuyAndEquip("Fireball");
+        Game.Do("key Escape", "click Save");
+        Game.Restart();
+        World();
+        Game.Do("click ButtonSkills", "click ButtonTreeMagic", "click Fireball");
+        Assert.Equal(("Куплено", "Надето"), (Label("ButtonBuy", "Text"), Label("ButtonUse", "Text")));
+        Game.Do("click ButtonUse");
+        Assert.Null(GameObject.Find("ButtonSlot1"));
+    }
+
+    [Fact]
     public void SlotsCastForManaWithCooldownAndFireballAndMeteorHitMonsters()
     {
         Game.Start();

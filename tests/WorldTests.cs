@@ -21,9 +21,7 @@ public class WorldTests
     // The program started anew (fresh statics and assets) on the saves written so far, then Play.
     private static void NewStart()
     {
-        string saves = Game.DataPath;
-        Game.Start();
-        foreach (string f in Directory.GetFiles(saves)) File.Copy(f, Path.Combine(Game.DataPath, Path.GetFileName(f)));
+        Game.Restart();
         Play();
     }
 
@@ -46,6 +44,18 @@ public class WorldTests
             Game.Do("frames 16");
         }
         Assert.Fail("no blow landed");
+    }
+
+    // Lets the monster's blows land until the player falls.
+    private static void FallBy(string monster)
+    {
+        for (int i = 0; i < 200 && PlayerCharacter.Health > 0; i++) Game.Do("touch Player " + monster, "frames 16");
+    }
+
+    // Swings at the monster until it dies (its defence makes some blows miss).
+    private static void Kill(string monster)
+    {
+        for (int i = 0; i < 200 && GameObject.Find(monster); i++) Game.Do("mouse", "enter SwordRight " + monster);
     }
 
     [Fact]
@@ -115,6 +125,19 @@ public class WorldTests
     }
 
     [Fact]
+    public void J9_Sword_AGhostRestoredAfterTwoSavesDropsTheLootItRolled()
+    {
+        NewWorld();
+        int loot = Monster("Ghost").GetItemCountWorldSpawn().Sum(l => l.ItemWorld.Count);
+        Game.Do("key Escape", "click Save");
+        NewStart();
+        Game.Do("key Escape", "click Save");
+        NewStart();
+        Kill("Ghost");
+        Assert.Equal(1 + loot, Object.FindObjectsOfType<ItemWorld>().Length);
+    }
+
+    [Fact]
     public void J10_Monsters_ChaseAndHurtUntilThePlayerFalls()
     {
         NewWorld();
@@ -127,7 +150,7 @@ public class WorldTests
         Game.Do("touch Player Ghost");
         Assert.Equal(health, PlayerCharacter.Health);
 
-        for (int i = 0; i < 200 && PlayerCharacter.Health > 0; i++) Game.Do("touch Player Ghost", "frames 16");
+        FallBy("Ghost");
         GameObject player = Game.Find("Player");
         Assert.True(player.GetComponent<Animator>().GetBool("IsDead"));
         Assert.False(player.GetComponent<BoxCollider2D>().enabled);
@@ -140,6 +163,16 @@ public class WorldTests
         Assert.False(player.GetComponent<Animator>().GetBool("IsDead"));
         Assert.Equal(new Vector3(2, 1, 0), player.transform.position);
         Assert.NotEmpty(BinarySerializer.DeserializePlayerInventory().items);
+    }
+
+    [Fact]
+    public void J10_Monsters_TheRebornPlayerWalksAndIsHurtAgain()
+    {
+        NewWorld();
+        FallBy("Ghost");
+        Game.Do("click RebornButton", "axis 1 0", "wait 1", "axis 0 0");
+        Assert.True(PlayerAt.x > 2.9f);
+        HurtBy("Ghost");
     }
 
     [Fact]
@@ -230,6 +263,15 @@ public class WorldTests
     }
 
     [Fact]
+    public void J14_Equipment_AnotherKindSwappedIntoTheWeaponCellClearsTheSwordsBonus()
+    {
+        NewWorld();
+        Game.Do("enter Player Trader", "key G", "click EquipmentButton", "click Cell1", "click WeaponCell", "click Cell0", "click WeaponCell");
+        Assert.Equal(("HealthPotion", ""), (Sprite("WeaponCell"), Text("WeaponBonus")));
+        Assert.Equal((0, null), (PlayerEquipment.Attack, PlayerEquipment.itemAttack));
+    }
+
+    [Fact]
     public void J15_StatsPanel_ShowsTheStatsAndFillsTheBars()
     {
         NewWorld();
@@ -248,9 +290,7 @@ public class WorldTests
         Game.Do("key Escape");
         Assert.NotNull(GameObject.Find("PauseMenu"));
         Assert.Equal(0, Time.timeScale);
-        Game.Do("key Escape");
-        Assert.Null(GameObject.Find("PauseMenu"));
-        Game.Do("key Escape", "click Resume");
+        Game.Do("click Resume");
         Assert.Null(GameObject.Find("PauseMenu"));
         Assert.Equal(1, Time.timeScale);
 
@@ -260,6 +300,9 @@ public class WorldTests
         Game.Do("key Escape", "click Quit", "frames 1");
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
         Assert.Equal("Продолжить", Text("PlayText"));
+        Play();
+        Game.Do("key Escape");
+        Assert.NotNull(GameObject.Find("PauseMenu"));
     }
 
     [Fact]
