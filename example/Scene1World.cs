@@ -199,7 +199,7 @@ public static partial class Scenes
             if (kind == "Slime") m.AddComponent<FuncMonster>();
             Kit.Image("Strip", Kit.Canvas("Canvas", m).gameObject, "HealthStrip");
             GameObject detection = Kit.Obj("DetectionZone", m);
-            Kit.Add<DetectionZoneMonster>(detection, ("col", Kit.Add<CircleCollider2D>(detection, ("isTrigger", true), ("radius", 2f))));
+            Kit.Add<DetectionZoneMonster>(detection, ("col", Kit.Add<CircleCollider2D>(detection, ("isTrigger", true))));
             TriggerEnemy trigger = Kit.Add<TriggerEnemy>(m, bossFields);
             if (boss) bossTrigger = trigger;
         }

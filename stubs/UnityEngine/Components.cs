@@ -77,10 +77,7 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D { }
 
-    public class CircleCollider2D : Collider2D
-    {
-        public float radius = 0.5f;
-    }
+    public class CircleCollider2D : Collider2D { }
 
     public class Collision2D
     {

@@ -30,7 +30,7 @@ namespace UnityEngine
         /// <summary>Set by Application.Quit.</summary>
         public static bool QuitRequested { get; internal set; }
 
-        public static int FrameCount { get; private set; }
+        internal static int FrameCount;
 
         /// <summary>Registers an asset that Resources.Load and LoadAll give under that path.</summary>
         public static void AddAsset(string path, Object asset) => Resources.assets.Add((path, asset));
@@ -290,15 +290,8 @@ namespace UnityEngine
         }
 
         /// <summary>Instantiate: copies the whole tree, then places and wakes the copy.</summary>
-        internal static Object Clone(Object original, Transform parent, bool placed, Vector3 position)
+        internal static Object Clone(Object original, Transform parent, Vector3 position)
         {
-            if (original is ScriptableObject so)
-            {
-                var copy = ScriptableObject.CreateInstance(so.GetType());
-                CopyFields(so, copy, new Dictionary<object, object>());
-                copy.name = so.name + "(Clone)";
-                return copy;
-            }
             GameObject source = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<object, object>();
             GameObject result = null;
@@ -310,7 +303,7 @@ namespace UnityEngine
                 foreach (var pair in map.ToList())
                     if (pair.Key is Component from) CopyFields(from, (Component)pair.Value, map);
                 result.transform.SetParent(parent, false);
-                if (placed) result.transform.position = position;
+                result.transform.position = position;
             }
             finally { building--; }
             if (building == 0) WakeAll();

@@ -125,7 +125,6 @@ namespace UnityEngine
         internal Scene(int handle) { this.handle = handle; }
 
         public int buildIndex => handle == Engine.activeHandle ? Engine.activeIndex : -1;
-        public string name => buildIndex >= 0 ? "Scene" + buildIndex : "DontDestroyOnLoad";
     }
 
     public class AsyncOperation : YieldInstruction
