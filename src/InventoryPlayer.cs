@@ -207,11 +207,6 @@ public class InventoryPlayer : MonoBehaviour
             SwapSlots(list[held], list[index]);
         ReleaseCurrent();
 
-        if (held < items.Count)
-        {
-            ReadSlot(held, list);
-            DrawCell(held);
-        }
         ReadSlot(index, list);
         DrawCell(index);
     }
