@@ -7,10 +7,10 @@ public class AssetsPFImageMagic : MonoBehaviour
     [SerializeField] public Transform pfImageMagic;
 
     /// <summary>
-    /// Instance is set in the constructor rather than Awake, so it is assigned whenever Unity
-    /// constructs the component.
+    /// Instance is set in Awake, so only the scene's live component is assigned, not a prefab or a
+    /// copy Unity constructs while loading.
     /// </summary>
-    public AssetsPFImageMagic()
+    private void Awake()
     {
         Instance = this;
     }

@@ -1,9 +1,12 @@
 using Assets.BinarySerializer.ModelsSave;
 using Assets.Characters.Player;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
+using System;
 using System.Collections.Generic;
+using System.Linq;
 
 public static class BinarySerializer
 {
@@ -20,13 +23,44 @@ public static class BinarySerializer
                                                                    GRAPHICS_SERIALIZED, PLAYER_EQUIPMENT_SERIALIZED,
                                                                    INVENTORY_SERIALIZED, CHEST_LIST_SERIALIZED};
 
+    // Типы, которые читаются из файлов сохранений: модели сохранений и то, из чего они состоят
+    private static readonly HashSet<Type> saveTypes = new HashSet<Type> { typeof(GameData), typeof(DataPlayerSerializer),
+        typeof(PlayerSkills.SkillType), typeof(DataEnemySerialized), typeof(DataEnemySerialized.DataEnemy), typeof(DataGraphicsSerializer),
+        typeof(DataPlayerEquipmentSerialized), typeof(DataInventorySerialized), typeof(DataItemInfoSerialized),
+        typeof(DataChestSerialized), typeof(DataListSerialized), typeof(string), typeof(List<>), typeof(Nullable<>),
+        typeof(ValueTuple<,>), typeof(ValueTuple<,,>) };
+
+    /// <summary>
+    /// Refuses every type outside saveTypes (and primitives), so a replaced save file can't make
+    /// the formatter build anything else.
+    /// </summary>
+    private class SaveBinder : SerializationBinder
+    {
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            Type type = Type.GetType($"{typeName}, {assemblyName}");
+            if (type == null || !IsSaveType(type))
+                throw new SerializationException($"Тип {typeName} не читается из сохранения");
+            return type;
+        }
+
+        private static bool IsSaveType(Type type)
+        {
+            if (type.IsArray)
+                return IsSaveType(type.GetElementType());
+            if (type.IsGenericType)
+                return saveTypes.Contains(type.GetGenericTypeDefinition()) && type.GetGenericArguments().All(IsSaveType);
+            return type.IsPrimitive || saveTypes.Contains(type);
+        }
+    }
+
     #region Settings
 
     // Сохраняет данные настроек
     public static void Serialize(GameData data)
     {
         // Сериализация данных
-        using (FileStream stream = new FileStream(Path.Combine(Application.dataPath, SETTING_SERIALIZED + END_PATH), FileMode.Create))
+        using (FileStream stream = new FileStream(Path.Combine(Application.persistentDataPath, SETTING_SERIALIZED + END_PATH), FileMode.Create))
         {
             BinaryFormatter binaryFormatter = new BinaryFormatter();
             binaryFormatter.Serialize(stream, data);
@@ -36,14 +70,14 @@ public static class BinarySerializer
     // Загружает данные настроек
     public static GameData Deserialize()
     {
-        string filePath = Path.Combine(Application.dataPath, SETTING_SERIALIZED + END_PATH);
+        string filePath = Path.Combine(Application.persistentDataPath, SETTING_SERIALIZED + END_PATH);
 
         // Если файл существует, то идёт Deserialize, иначе переходит в else: возвращает данные по умолчанию без Serialize
         if (File.Exists(filePath))
         {
             using (FileStream stream = new FileStream(filePath, FileMode.Open))
             {
-                BinaryFormatter binaryFormatter = new BinaryFormatter();
+                BinaryFormatter binaryFormatter = new BinaryFormatter { Binder = new SaveBinder() };
                 return (GameData)binaryFormatter.Deserialize(stream);
             }
         } else
@@ -57,7 +91,7 @@ public static class BinarySerializer
     // Вернуть данные настроек по умолчанию
     public static GameData Restore()
     {
-        using (FileStream stream = new FileStream(Path.Combine(Application.dataPath, SETTING_SERIALIZED + END_PATH), FileMode.Create))
+        using (FileStream stream = new FileStream(Path.Combine(Application.persistentDataPath, SETTING_SERIALIZED + END_PATH), FileMode.Create))
         {
             BinaryFormatter binaryFormatter = new BinaryFormatter();
 
@@ -81,7 +115,7 @@ public static class BinarySerializer
     public static void SerializePlayer(DataPlayerSerializer data)
     {
         // Сериализация данных
-        using (FileStream stream = new FileStream(Path.Combine(Application.dataPath, PLAYER_SERIALIZED + END_PATH), FileMode.Create))
+        using (FileStream stream = new FileStream(Path.Combine(Application.persistentDataPath, PLAYER_SERIALIZED + END_PATH), FileMode.Create))
         {
             BinaryFormatter binaryFormatter = new BinaryFormatter();
             binaryFormatter.Serialize(stream, data);
@@ -91,14 +125,14 @@ public static class BinarySerializer
     // Загружает данные игрока 
     public static DataPlayerSerializer DeserializePlayer()
     {
-        string filePath = Path.Combine(Application.dataPath, PLAYER_SERIALIZED + END_PATH);
+        string filePath = Path.Combine(Application.persistentDataPath, PLAYER_SERIALIZED + END_PATH);
 
         // Если файл существует, то идёт Deserialize, иначе переходит в else: возвращает данные по умолчанию без Serialize
         if (File.Exists(filePath))
         {
             using (FileStream stream = new FileStream(filePath, FileMode.Open))
             {
-                BinaryFormatter binaryFormatter = new BinaryFormatter();
+                BinaryFormatter binaryFormatter = new BinaryFormatter { Binder = new SaveBinder() };
                 return (DataPlayerSerializer)binaryFormatter.Deserialize(stream);
             }
         }
@@ -116,7 +150,7 @@ public static class BinarySerializer
     public static void SerializeEnemy(DataEnemySerialized data)
     {
         // Сериализация данных
-        using (FileStream stream = new FileStream(Path.Combine(Application.dataPath, ENEMY_SERIALIZED + END_PATH), FileMode.Create))
+        using (FileStream stream = new FileStream(Path.Combine(Application.persistentDataPath, ENEMY_SERIALIZED + END_PATH), FileMode.Create))
         {
             BinaryFormatter binaryFormatter = new BinaryFormatter();
             binaryFormatter.Serialize(stream, data);
@@ -126,14 +160,14 @@ public static class BinarySerializer
     // Загружает данные врагов 
     public static DataEnemySerialized DeserializeEnemy()
     {
-        string filePath = Path.Combine(Application.dataPath, ENEMY_SERIALIZED + END_PATH);
+        string filePath = Path.Combine(Application.persistentDataPath, ENEMY_SERIALIZED + END_PATH);
 
         // Если файл существует, то идёт Deserialize, иначе переходит в else: возвращает данные по умолчанию без Serialize
         if (File.Exists(filePath))
         {
             using (FileStream stream = new FileStream(filePath, FileMode.Open))
             {
-                BinaryFormatter binaryFormatter = new BinaryFormatter();
+                BinaryFormatter binaryFormatter = new BinaryFormatter { Binder = new SaveBinder() };
                 return (DataEnemySerialized)binaryFormatter.Deserialize(stream);
             }
         }
@@ -152,7 +186,7 @@ public static class BinarySerializer
     public static void SerializeGraphics(DataGraphicsSerializer data)
     {
         // Сериализация данных
-        using (FileStream stream = new FileStream(Path.Combine(Application.dataPath, GRAPHICS_SERIALIZED + END_PATH), FileMode.Create))
+        using (FileStream stream = new FileStream(Path.Combine(Application.persistentDataPath, GRAPHICS_SERIALIZED + END_PATH), FileMode.Create))
         {
             BinaryFormatter binaryFormatter = new BinaryFormatter();
             binaryFormatter.Serialize(stream, data);
@@ -162,14 +196,14 @@ public static class BinarySerializer
     // Загружает данные настроек графики
     public static DataGraphicsSerializer DeserializeGraphics()
     {
-        string filePath = Path.Combine(Application.dataPath, GRAPHICS_SERIALIZED + END_PATH);
+        string filePath = Path.Combine(Application.persistentDataPath, GRAPHICS_SERIALIZED + END_PATH);
 
         // Если файл существует, то идёт Deserialize, иначе переходит в else: возвращает null
         if (File.Exists(filePath))
         {
             using (FileStream stream = new FileStream(filePath, FileMode.Open))
             {
-                BinaryFormatter binaryFormatter = new BinaryFormatter();
+                BinaryFormatter binaryFormatter = new BinaryFormatter { Binder = new SaveBinder() };
                 return (DataGraphicsSerializer)binaryFormatter.Deserialize(stream);
             }
         }
@@ -186,7 +220,7 @@ public static class BinarySerializer
     public static void SerializePlayerEquipment(DataPlayerEquipmentSerialized data)
     {
         // Сериализация данных
-        using (FileStream stream = new FileStream(Path.Combine(Application.dataPath, PLAYER_EQUIPMENT_SERIALIZED + END_PATH), FileMode.Create))
+        using (FileStream stream = new FileStream(Path.Combine(Application.persistentDataPath, PLAYER_EQUIPMENT_SERIALIZED + END_PATH), FileMode.Create))
         {
             BinaryFormatter binaryFormatter = new BinaryFormatter();
             binaryFormatter.Serialize(stream, data);
@@ -196,14 +230,14 @@ public static class BinarySerializer
     // Загружает данные экипировки игрока
     public static DataPlayerEquipmentSerialized DeserializePlayerEquipment()
     {
-        string filePath = Path.Combine(Application.dataPath, PLAYER_EQUIPMENT_SERIALIZED + END_PATH);
+        string filePath = Path.Combine(Application.persistentDataPath, PLAYER_EQUIPMENT_SERIALIZED + END_PATH);
 
         // Если файл существует, то идёт Deserialize, иначе переходит в else: возвращает данные по умолчанию без Serialize
         if (File.Exists(filePath))
         {
             using (FileStream stream = new FileStream(filePath, FileMode.Open))
             {
-                BinaryFormatter binaryFormatter = new BinaryFormatter();
+                BinaryFormatter binaryFormatter = new BinaryFormatter { Binder = new SaveBinder() };
                 return (DataPlayerEquipmentSerialized)binaryFormatter.Deserialize(stream);
             }
         }
@@ -222,7 +256,7 @@ public static class BinarySerializer
     public static void SerializePlayerInventory(DataInventorySerialized data)
     {
         // Сериализация данных
-        using (FileStream stream = new FileStream(Path.Combine(Application.dataPath, INVENTORY_SERIALIZED + END_PATH), FileMode.Create))
+        using (FileStream stream = new FileStream(Path.Combine(Application.persistentDataPath, INVENTORY_SERIALIZED + END_PATH), FileMode.Create))
         {
             BinaryFormatter binaryFormatter = new BinaryFormatter();
             binaryFormatter.Serialize(stream, data);
@@ -232,14 +266,14 @@ public static class BinarySerializer
     // Загружает данные инвентаря игрока
     public static DataInventorySerialized DeserializePlayerInventory()
     {
-        string filePath = Path.Combine(Application.dataPath, INVENTORY_SERIALIZED + END_PATH);
+        string filePath = Path.Combine(Application.persistentDataPath, INVENTORY_SERIALIZED + END_PATH);
 
         // Если файл существует, то идёт Deserialize, иначе переходит в else: возвращает данные по умолчанию без Serialize
         if (File.Exists(filePath))
         {
             using (FileStream stream = new FileStream(filePath, FileMode.Open))
             {
-                BinaryFormatter binaryFormatter = new BinaryFormatter();
+                BinaryFormatter binaryFormatter = new BinaryFormatter { Binder = new SaveBinder() };
                 return (DataInventorySerialized)binaryFormatter.Deserialize(stream);
             }
         }
@@ -258,7 +292,7 @@ public static class BinarySerializer
     public static void SerializeChestList(DataChestSerialized data)
     {
         // Сериализация данных
-        using (FileStream stream = new FileStream(Path.Combine(Application.dataPath, CHEST_LIST_SERIALIZED + END_PATH), FileMode.Create))
+        using (FileStream stream = new FileStream(Path.Combine(Application.persistentDataPath, CHEST_LIST_SERIALIZED + END_PATH), FileMode.Create))
         {
             BinaryFormatter binaryFormatter = new BinaryFormatter();
             binaryFormatter.Serialize(stream, data);
@@ -268,14 +302,14 @@ public static class BinarySerializer
     // Загружает данные сундуков
     public static DataChestSerialized DeserializeChestList()
     {
-        string filePath = Path.Combine(Application.dataPath, CHEST_LIST_SERIALIZED + END_PATH);
+        string filePath = Path.Combine(Application.persistentDataPath, CHEST_LIST_SERIALIZED + END_PATH);
 
         // Если файл существует, то идёт Deserialize, иначе переходит в else: возвращает данные по умолчанию без Serialize
         if (File.Exists(filePath))
         {
             using (FileStream stream = new FileStream(filePath, FileMode.Open))
             {
-                BinaryFormatter binaryFormatter = new BinaryFormatter();
+                BinaryFormatter binaryFormatter = new BinaryFormatter { Binder = new SaveBinder() };
                 return (DataChestSerialized)binaryFormatter.Deserialize(stream);
             }
         }

@@ -9,7 +9,7 @@ public class DataEnemySerialized
     {
         foreach (EnemyInfo info in enemiesAll)
         {
-            this.EnemiesAll = info.Enemies.Select(x => new DataEnemy()
+            this.EnemiesAll.AddRange(info.Enemies.Select(x => new DataEnemy()
             {
                 PrefabName = x.GetComponent<Enemies>().PrefabName,
                 Name = x.GetComponent<Enemies>().Name,
@@ -27,7 +27,7 @@ public class DataEnemySerialized
                 X = x.GetComponent<Enemies>().Position.x,
                 Y = x.GetComponent<Enemies>().Position.y,
                 Z = x.GetComponent<Enemies>().Position.z
-            }).ToList();
+            }));
         }
     }
 

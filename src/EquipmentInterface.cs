@@ -71,13 +71,17 @@ public class EquipmentInterface : MonoBehaviour
     {
         // Shows 2 while the panel is closed and -1 while it is open, as read before any toggle.
         TabsSkills.IsActivateCanvas = canvasEquipment.gameObject.activeSelf ? -1 : 2;
-        // Each call adds another Button_UI component to the same cell.
-        cellItemRight.AddComponent<Button_UI>().ClickFunc = () =>
+        // Each cell gets its Button_UI once; later calls only set its click again.
+        if (cellItemRight.GetComponent<Button_UI>() == null)
+            cellItemRight.AddComponent<Button_UI>();
+        cellItemRight.GetComponent<Button_UI>().ClickFunc = () =>
         {
             UpdateCellRight();
         };
 
-        cellItemLeft.AddComponent<Button_UI>().ClickFunc = () =>
+        if (cellItemLeft.GetComponent<Button_UI>() == null)
+            cellItemLeft.AddComponent<Button_UI>();
+        cellItemLeft.GetComponent<Button_UI>().ClickFunc = () =>
         {
             UpdateCellLeft();
         };

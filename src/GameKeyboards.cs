@@ -215,6 +215,7 @@ public class GameKeyboards : MonoBehaviour
         Time.timeScale = 1;
         COUNTKOEFKEY = -1;
         player = new Player().GetPlayer();
+        ratioTime = player.Ratio;
         InitText();
         spriteEnemy.GetComponent<SpriteRenderer>().sprite = enemyButtle.Obj.GetComponent<SpriteRenderer>().sprite;
         spriteEnemy.GetComponent<Animator>().runtimeAnimatorController = enemyButtle.Obj.GetComponent<Animator>().runtimeAnimatorController;
@@ -345,12 +346,10 @@ public class GameKeyboards : MonoBehaviour
 
                 // COUNTKOEFKEY starts at -1 and goes up once per finished round. It is also the
                 // index into the bonus tables, so with Intellect 3 at most four bonuses are added,
-                // at indices 0 to 3.
-                if (COUNTKOEFKEY < koefListAttack.Count)
+                // at indices 0 to 3, and never more than the tables' ten.
+                if (COUNTKOEFKEY + 1 < koefListAttack.Count)
                 {
-                    // The step is taken only while COUNTKOEFKEY is below Intellect. If Intellect
-                    // is 10 or more, index 10 is reached and both ten-entry lists are read past
-                    // their end.
+                    // The step is taken only while COUNTKOEFKEY is below Intellect.
                     if (COUNTKOEFKEY < player.Intellect)
                     {
                         COUNTKOEFKEY = COUNTKOEFKEY + 1;

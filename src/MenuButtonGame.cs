@@ -37,7 +37,7 @@ public class MenuButtonGame : MonoBehaviour
     {
         foreach (var item in BinarySerializer.serializedList.ToList())
         {
-            var pathByte = Path.Combine(Application.dataPath, item + ".dll2");
+            var pathByte = Path.Combine(Application.persistentDataPath, item + ".dll2");
             if (File.Exists(pathByte))
             {
                 File.Delete(pathByte);

@@ -32,6 +32,7 @@ public class PlayerController : MonoBehaviour
     public Material materialLevelUp;
     public float timeLevelUp, timeLevelUpMax;
     public bool isLevelUp;
+    private int countLevelUp; // смены уровня, ещё не награждённые
     public LevelAnimation levelAnimation;
 
     private PlayerSkills skills;
@@ -116,10 +117,10 @@ public class PlayerController : MonoBehaviour
                 isLevelUp = false;
                 Flash(materialBase);
                 timeLevelUp = 0;
-                // Rewards are granted once, when the flash ends, so a level change during the
-                // flash only extends it.
-                PlayerTalants.CountTalant += 3;
-                PlayerSkills.SkillsCount++;
+                // Rewards are granted when the flash ends, for every level change since it began.
+                PlayerTalants.CountTalant += 3 * countLevelUp;
+                PlayerSkills.SkillsCount += countLevelUp;
+                countLevelUp = 0;
             }
         }
     }
@@ -219,12 +220,13 @@ public class PlayerController : MonoBehaviour
     {
         this.levelAnimation = levelAnimation;
         // Each call adds one more handler; calling it twice for the same object makes each level
-        // change raise the flag twice.
+        // change count twice.
         levelAnimation.OnLevelChanged += LevelSystem_OnLevelChanged;
     }
     private void LevelSystem_OnLevelChanged(object sender, System.EventArgs e)
     {
         isLevelUp = true;
+        countLevelUp++;
     }
 
     private void Flash(Material levelUp)

@@ -28,8 +28,9 @@ public class SpawnPoint : MonoBehaviour
         if (collision.tag != "Player") return;
 
         UseMessage($"Сохранение...");
-        // The coroutine waits 2 seconds before closing. Earlier coroutines are not stopped, so one
-        // can close a newer message early.
+        // The coroutine waits 2 seconds before closing. An earlier one is stopped first, so it
+        // can't close a newer message early.
+        StopAllCoroutines();
         StartCoroutine(TimeUpdateClose(2));
 
         DataPlayerSerializer dataPlayerSerializer = new DataPlayerSerializer();
@@ -50,6 +51,7 @@ public class SpawnPoint : MonoBehaviour
     {
         if (collision.tag != "Player") return;
         UseMessage($"Удачи тебе мой друг!");
+        StopAllCoroutines();
         StartCoroutine(TimeUpdateClose(5));
     }
 

@@ -9,15 +9,13 @@ public class ToolTipAssets : MonoBehaviour
     
     [SerializeField] public Transform pfUpToolTip;
     /// <summary>
-    /// Set from the constructor, so the last created instance wins.
+    /// Set in Awake, so the scene's component that woke last wins.
     /// </summary>
     public static ToolTipAssets Instance { get; private set; }
 
 
-    public ToolTipAssets()
+    private void Awake()
     {
-        // Assigned in the constructor rather than in Awake, so it is set as soon as Unity creates
-        // the component.
         Instance = this;
     }
 }

@@ -247,7 +247,7 @@ public class TriggerDropTrader : MonoBehaviour, IPointerClickHandler
     }
 
     /// <summary>
-    /// Only Mana and Health items are consumed; other types leave the cell as it is.
+    /// Only Mana and Health items are consumed, one a use; other types leave the cell as it is.
     /// </summary>
     private void UserItem(ItemInfo item)
     {
@@ -272,6 +272,11 @@ public class TriggerDropTrader : MonoBehaviour, IPointerClickHandler
             default:
                 Debug.Log("Ничего не применилось!!");
                 return;
+        }
+        if (int.TryParse(textCell.text, out int count) && count > 1)
+        {
+            InitCellTrader(item.Img, count - 1);
+            return;
         }
         GetComponent<Image>().sprite = cellEmpty;
         textCell.gameObject.SetActive(false);

@@ -89,11 +89,12 @@ public class BattleTests
     [Fact]
     public void J24_ASetPastTheLimitAddsNothingAndTheTimerStillEndsTheRound()
     {
-        ReachBattle();
+        ReachBattle(() => PlayerCharacter.Ratio = 0.25f);
         Game.Do("click ButtonAttack");
         for (int set = 1; set <= 7; set++) TypeRound();
-        Assert.Equal("55%", Text("RatioText"));
+        Assert.Equal("80%", Text("RatioText"));
         Until(() => Enabled("ButtonAttack"));
+        Assert.Equal("25%", Text("RatioText"));
     }
 
     [Fact]

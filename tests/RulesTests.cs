@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Text.Json;
 using Assets.BinarySerializer.ModelsSave;
 using Assets.Characters.Player;
@@ -61,7 +63,7 @@ public class RulesTests
         Assert.False(skills.TryUnlockSkill(Skill.MaxHP_1, 4));
         Assert.Equal(3, PlayerSkills.SkillsCount);
         Assert.True(skills.TryUnlockSkill(Skill.MaxHP_1, 1));
-        Assert.True(skills.TryUnlockSkill(Skill.MaxHP_1, 0));
+        Assert.False(skills.TryUnlockSkill(Skill.MaxHP_1, 1));
         Assert.Equal(Color_UI.ColorSkillsCanUnlocked, skills.GetColorSkills(group));
         Assert.True(skills.TryUnlockSkill(Skill.MaxHP_2, 2));
         Assert.Equal(Color_UI.ColorSkillsUnlocked, skills.GetColorSkills(group));
@@ -131,6 +133,11 @@ public class RulesTests
 
         Assert.Equal((0.15f, 1f, 0f, 0f), Restore(BinarySerializer.Restore()));
         Assert.Equal((0.15f, 1f, 0f, 0f), Restore(BinarySerializer.Deserialize()));
+
+        // A save file holding a type other than the saves' own is refused before it is built.
+        using (FileStream f = File.Create(Path.Combine(Game.DataPath, BinarySerializer.SETTING_SERIALIZED + BinarySerializer.END_PATH)))
+            new BinaryFormatter().Serialize(f, new Version(1, 2));
+        Assert.Throws<SerializationException>(() => BinarySerializer.Deserialize());
         static (float, float, float, float) Restore(GameData d) => (d.MusicVolume, d.MusicPitch, d.MusicStereo, d.MusicBlend);
     }
 

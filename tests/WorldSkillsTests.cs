@@ -45,6 +45,20 @@ public class WorldSkillsTests
         Assert.Equal(talents, PlayerTalants.CountTalant);
         Game.Do("wait 1");
         Assert.Equal((talents + 3, points + 1), (PlayerTalants.CountTalant, PlayerSkills.SkillsCount));
+
+    }
+
+    [Fact]
+    public void LevelsGainedDuringOneFlashAreEachRewarded()
+    {
+        Game.Start();
+        BinarySerializer.SerializePlayer(new DataPlayerSerializer { Level = 0 });
+        Game.Restart();
+        World();
+        int talents = PlayerTalants.CountTalant, points = PlayerSkills.SkillsCount;
+        Game.Do("click ButtonExp", "wait 10");
+        Assert.Equal("8", Text("TextLevel"));
+        Assert.Equal((talents + 21, points + 7), (PlayerTalants.CountTalant, PlayerSkills.SkillsCount));
     }
 
     [Fact]
@@ -160,5 +174,12 @@ public class WorldSkillsTests
         Assert.True(Game.Find("ButtonSlot1").GetComponent<Button>().interactable);
         Game.Do("click ButtonSlot1");
         Assert.True(Game.Find("ButtonSlot1").GetComponent<Button>().interactable);
+
+        // A second fireball cast while the first flies: none is left hanging once they are done.
+        PlayerSpell.Slot1.Activate();
+        Game.Do("frames 5");
+        PlayerSpell.Slot1.Activate();
+        Game.Do("wait 2");
+        Assert.Null(GameObject.Find("MagicProjectile(Clone)"));
     }
 }

@@ -245,6 +245,8 @@ public class WorldTests
         HurtBy("Slime");
         Game.Do("click InventoryButton", "click Cell0", "click ItemCell", "click UseItem");
         Assert.Equal(PlayerCharacter.HealthMax, PlayerCharacter.Health);
+        Assert.Equal("HealthPotion", Sprite("ItemCell"));
+        Game.Do("click UseItem");
         Assert.Equal("FillWhiteRectangle", Sprite("ItemCell"));
 
         Game.Do("click Cell1", "click ItemCell", "click DropItem");
@@ -309,6 +311,12 @@ public class WorldTests
         Game.Do("key Escape", "click Save");
         Assert.Equal(1, Time.timeScale);
         Assert.Equal(5, Directory.GetFiles(Game.DataPath, "*.dll2").Length);
+        EnemyInfo all = Resources.Load<EnemyInfo>("Enemies/Enemies_all");
+        EnemyInfo first = ScriptableObject.CreateInstance<EnemyInfo>(), rest = ScriptableObject.CreateInstance<EnemyInfo>();
+        (first.Enemies, rest.Enemies) = (all.Enemies.Take(1).ToList(), all.Enemies.Skip(1).ToList());
+        var enemies = new DataEnemySerialized();
+        enemies.SaveChanges(new[] { first, rest });
+        Assert.Equal(all.Enemies.Count, enemies.EnemiesAll.Count);
         Game.Do("key Escape", "click Quit", "frames 1");
         Assert.Equal(0, SceneManager.GetActiveScene().buildIndex);
         Assert.Equal("Продолжить", Text("PlayText"));

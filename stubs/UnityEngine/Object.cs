@@ -190,6 +190,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
+        public void StopAllCoroutines() => Engine.StopCoroutines(this);
 
         /// <summary>Starts the named method only when it returns IEnumerator.</summary>
         public Coroutine StartCoroutine(string methodName)

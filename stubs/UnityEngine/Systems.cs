@@ -46,7 +46,7 @@ namespace UnityEngine
     public static class Application
     {
         /// <summary>The saves' folder: PROGRAM_DATA, else Data in the working directory.</summary>
-        public static string dataPath
+        public static string persistentDataPath
         {
             get
             {

@@ -294,13 +294,12 @@ namespace Assets.Characters.Player
             return Color_UI.ColorSkillsUnlocked;
         }
         /// <summary>
-        /// Points are spent only when prerequisites are met and the balance covers the price; a
-        /// skill already unlocked passes these checks, so points are still taken although nothing
-        /// changes.
+        /// Points are spent only when prerequisites are met, the skill is still locked and the
+        /// balance covers the price.
         /// </summary>
         public bool TryUnlockSkill(SkillType skillType, int priceSkills)
         {
-            if(CanUnlock(skillType))
+            if(CanUnlock(skillType) && !IsSkillUnlocked(skillType))
             {
                 if (SkillsCount < priceSkills)
                 {

@@ -103,6 +103,10 @@ namespace Assets.Characters.Player.Magic.Spell
                     break;
             }
 
+            // A projectile still flying from the last cast ends here, with its updater, so the
+            // new one alone is driven.
+            if (status)
+                DestroyObject();
             // Spawns at the position passed to Activate() before, since positionPlayer is set only
             // there.
             magicActivate = Instantiate(MagicActivateAssets.Instance.pfMagicActivate, positionPlayer.localPosition, Quaternion.identity, magicActivatePosition);
@@ -415,6 +419,8 @@ namespace Assets.Characters.Player.Magic.SpellMagic
                     break;
             }
 
+            if (status)
+                DestroyObject();
             magicActivate = Instantiate(MagicActivateAssets.Instance.pfMagicActivate, positionPlayer.localPosition, Quaternion.identity, magicActivatePosition);
             if (imageSpellsActivate == null)
             {

@@ -79,6 +79,9 @@ namespace Assets.Characters.Player.Magic.SpellMagic
         speedX = -speedX;
         distanceX = -distanceX;
       }
+      // A meteor still falling from the last cast ends here, with its updater.
+      if (status)
+        DestroyObject();
       magicActivateMeteor = Instantiate(MagicActivateAssets.Instance.pfMagicActivateMeteor, positionPlayer.localPosition, Quaternion.identity, magicActivatePosition);
       if (imageMagic == null)
         imageMagic = ImageUI.GetEmptySprite();

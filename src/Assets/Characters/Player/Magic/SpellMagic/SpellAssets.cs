@@ -3,8 +3,8 @@ using UnityEngine;
 namespace Assets.Characters.Player.Magic.SpellMagic
 {
   /// <summary>
-  /// Holds the sprites and prefab for the magic slot numbers. Instance points to whichever object
-  /// was constructed last.
+  /// Holds the sprites and prefab for the magic slot numbers. Instance points to the scene's
+  /// component that woke last.
   /// </summary>
   public class SpellAssets : MonoBehaviour
   {
@@ -14,7 +14,7 @@ namespace Assets.Characters.Player.Magic.SpellMagic
     [SerializeField] public Sprite number3;
     [SerializeField] public Transform pfNumberSlot;
     public static SpellAssets Instance { get; private set; }
-    public SpellAssets()
+    private void Awake()
     {
       Instance = this;
     }
