@@ -1,7 +1,7 @@
-// Scene 1, the world, part 1, as a scene file would build it: the camera; the player with his sword,
+// Scene 1, the world, as a scene file would build it: the camera; the player with his sword,
 // pick-up zone and follower sprite; the UI canvas (stats, inventory window with the chest's panel and
 // the item cell, trader window, equipment, pause menu, checkpoint message, boss panel, battle loading
-// screen, minimap, the skills canvas and tooltip panel that part 2 fills); the trader, the chest, the
+// screen, minimap, the skills canvas and tooltip panel that Scene1WorldSkills fills); the trader, the chest, the
 // checkpoint, a potion on the ground, the monsters, Keyboard and LoadingSceneGame. Objects, names,
 // tags, layers and serialized fields as the scripts look them up; no game logic.
 using Assets.Characters.Enemy.Slime;
@@ -110,7 +110,7 @@ public static partial class Scenes
             ("textDefenseEquipment", Kit.Text("ShieldBonus", eq)));
         Kit.Text("EquipmentButtonText", Kit.Button("EquipmentButton", ui, () => equipment.ActivateCanvas()).gameObject, "Снаряжение");
 
-        // The skills canvas and the skills tooltip panel, both inactive: part 2 fills them.
+        // The skills canvas and the skills tooltip panel, both inactive: Scene1WorldSkills fills them.
         Canvas skillsCanvas = Kit.Canvas("SkillsCanvas", ui, active: false);
         GameObject toolTipPanel = Kit.Image("ToolTipPanelSkills", ui, "ToolTipPanel", active: false).gameObject;
         Kit.Add<TabsSkills>(Kit.Obj("TabsSkills", ui), ("canvasSkills", skillsCanvas), ("canvasEquipment", equipmentCanvas));

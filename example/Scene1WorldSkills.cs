@@ -1,8 +1,9 @@
-// Scene 1, the world, part 2, as a scene file would build it: the level view and its exp button;
-// the skills screen with the common and monster trees, their nodes' tooltips and the tooltip
-// panel; the spell tree (PlayerSpell, the spells, the info window, slot numbers); the three spell
-// slots; the casting assets (direction anchors, aura canvas, projectile, aura, meteor, slow effect).
-// Runs right after part 1 and wires to its objects (Scenes.Player, UiCanvas, SkillsCanvas...).
+// Scene 1, the world's level, skills and spells, as a scene file would build them: the level
+// view and its exp button; the skills screen with the common and monster trees, their nodes'
+// tooltips and the tooltip panel; the spell tree (PlayerSpell, the spells, the info window, slot
+// numbers); the three spell slots; the casting assets (direction anchors, aura canvas, projectile,
+// aura, meteor, slow effect).
+// Runs right after Scene1World and wires to its objects (Scenes.Player, UiCanvas, SkillsCanvas...).
 // No game logic: the scripts in src/ play it.
 using System;
 using System.Collections.Generic;
@@ -168,12 +169,12 @@ public static partial class Scenes
         Kit.Add<StartLevelView>(levelObj, ("levelView", levelView), ("playerController", PlayerController));
         Kit.Button("ButtonExp", ui, () => levelView.ClickButtonExp(ExpButtonAmount));
 
-        // The skill tooltip panel (part 1's, inactive) gets its manager and texts.
+        // The skill tooltip panel (Scene1World's, inactive) gets its manager and texts.
         GameObject panel = ToolTipPanelSkills;
         ToolTipManager tips = Kit.Add<ToolTipManager>(panel, ("textName", Kit.Text("TextName", panel)),
             ("textDescription", Kit.Text("TextDescription", panel)), ("textPrice", Kit.Text("TextPrice", panel)));
 
-        // The skills screen inside part 1's skills canvas: the trees and the buttons opening them.
+        // The skills screen inside Scene1World's skills canvas: the trees and the buttons opening them.
         GameObject screen = SkillsCanvas;
         Skill[] all = ((Skill[])Enum.GetValues(typeof(Skill))).Skip(1).ToArray();
         GameObject common = SkillTree("CanvasCommonTree", screen, all.TakeWhile(s => s != Skill.MonsterBoost), tips);

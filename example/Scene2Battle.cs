@@ -46,7 +46,7 @@ public static partial class Scenes
         Kit.Text("RunLabel", Kit.Button("ButtonRun", buttons, () => game.ButtonRun()).gameObject, "Бежать");
 
         // The spell slots "ButtonSlot1..3" (each with "Callback" / "Text"), and the spells the saved
-        // slots name, found again here by PlayerSpell: the world's part 2 builds both.
+        // slots name, found again here by PlayerSpell: Scene1WorldSkills builds both.
         MagicSlot magicSlot = AddMagicSlot(Kit.Canvas("MagicSlots").gameObject, game);
         Canvas magicCanvas = Kit.Canvas("MagicCanvas", active: false);
         GameObject magic = Kit.Obj("Magic", magicCanvas.gameObject);

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-    // Objects of the world's part 1 that part 2 (level, skills, spells) wires to.
+    // Objects of the world (Scene1World) that its level, skills and spells (Scene1WorldSkills) wire to.
     internal static GameObject Player;
     internal static PlayerController PlayerController;
     internal static GameObject UiCanvas;

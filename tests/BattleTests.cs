@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Scene 2, the battle: jobs J24-J27, reached from the world as a player reaches it.</summary>
+/// <summary>Scene 2, the battle, reached from the world as a player reaches it.</summary>
 public class BattleTests
 {
     private static string Text(string name) => Game.Find(name).GetComponent<TMP_Text>().text;
@@ -46,7 +46,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void J24_ATypedRoundAddsToTheRatio_TheTimersEndAttacksOrDefends_TheEnemyAnswers()
+    public void ATypedRoundAddsToTheRatio_TheTimersEndAttacksOrDefends_TheEnemyAnswers()
     {
         Enemies boss = ReachBattle();
         Assert.Equal("Джек", Text("NameText"));
@@ -87,7 +87,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void J24_ASetPastTheLimitAddsNothingAndTheTimerStillEndsTheRound()
+    public void ASetPastTheLimitAddsNothingAndTheTimerStillEndsTheRound()
     {
         ReachBattle(() => PlayerCharacter.Ratio = 0.25f);
         Game.Do("click ButtonAttack");
@@ -98,7 +98,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void J25_VictoryGivesExpSavesAndLeavesTheLootInTheWorld_DefeatReturnsToTheWorld()
+    public void VictoryGivesExpSavesAndLeavesTheLootInTheWorld_DefeatReturnsToTheWorld()
     {
         // A boss one hit from death, who never blocks.
         Enemies boss = ReachBattle(afterTouch: b => { b.Health = 1; b.Defense = 0; });
@@ -126,7 +126,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void J26_TheRunRoundTypedInTimeEndsTheBattle()
+    public void TheRunRoundTypedInTimeEndsTheBattle()
     {
         ReachBattle();
         DataPlayerSerializer fight = BinarySerializer.DeserializePlayer();
@@ -143,7 +143,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void J27_ABossSpellCostsManaFreezesTheEnemyAndItsIconsCountDown()
+    public void ABossSpellCostsManaFreezesTheEnemyAndItsIconsCountDown()
     {
         Enemies boss = ReachBattle(BuyIceDeath);
         TMP_Text cooldown = Game.Find("ButtonSlot1").transform.Find("Callback/Text").GetComponent<TMP_Text>();
@@ -188,7 +188,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void J27_TheFreezeEndsWithItsIcon_TheEnemyPlaysEveryTurnAfter()
+    public void TheFreezeEndsWithItsIcon_TheEnemyPlaysEveryTurnAfter()
     {
         Enemies boss = ReachBattle(BuyIceDeath);
         Game.Do("click ButtonSlot1");

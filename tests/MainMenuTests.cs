@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Scene 0, the main menu: jobs J1-J6 played through the example's scene and typed commands.</summary>
+/// <summary>Scene 0, the main menu, played through the example's scene and typed commands.</summary>
 public class MainMenuTests
 {
     private static string Save(string name) => Path.Combine(Game.DataPath, name + BinarySerializer.END_PATH);
@@ -15,7 +15,7 @@ public class MainMenuTests
     private static bool Shown(string name) => GameObject.Find(name) != null;
 
     [Fact]
-    public void J1_PlayShowsTheLoadingScreenThatLoadsTheWorld_APlayerSaveOffersContinueAndNewGame()
+    public void PlayShowsTheLoadingScreenThatLoadsTheWorld_APlayerSaveOffersContinueAndNewGame()
     {
         Game.Start();
         Game.Do("frames 1");
@@ -35,7 +35,7 @@ public class MainMenuTests
     }
 
     [Fact]
-    public void J2_NewGameAsksThroughConfirm_ThenDeletesEverySaveAndLoads()
+    public void NewGameAsksThroughConfirm_ThenDeletesEverySaveAndLoads()
     {
         Game.Start(false);
         foreach (string save in BinarySerializer.serializedList) File.WriteAllText(Save(save), "");
@@ -55,7 +55,7 @@ public class MainMenuTests
     }
 
     [Fact]
-    public void J3_QuitEndsTheGame()
+    public void QuitEndsTheGame()
     {
         Game.Start();
         Game.Do("frames 1", "click Quit");
@@ -63,7 +63,7 @@ public class MainMenuTests
     }
 
     [Fact]
-    public void J4_MusicSettings_LabelsResetSaveAppliedAtStartAndRestore()
+    public void MusicSettings_LabelsResetSaveAppliedAtStartAndRestore()
     {
         Game.Start();
         Game.Do("frames 1", "click Settings", "set VolumeSlider 0.5", "set PitchSlider 2", "set StereoSlider -1", "set BlendSlider 1");
@@ -95,7 +95,7 @@ public class MainMenuTests
     }
 
     [Fact]
-    public void J5_GraphicsSettings_SavedResolutionQualityAndFullscreenComeBackAtStart()
+    public void GraphicsSettings_SavedResolutionQualityAndFullscreenComeBackAtStart()
     {
         Game.Start();
         Game.Do("frames 1");
@@ -114,7 +114,7 @@ public class MainMenuTests
     }
 
     [Fact]
-    public void J6_SettingsScreen_OpenCloseTabsPagesHoverHelpAndColour()
+    public void SettingsScreen_OpenCloseTabsPagesHoverHelpAndColour()
     {
         Game.Start();
         Game.Do("frames 1", "click Settings");

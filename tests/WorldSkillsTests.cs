@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J16-J19: experience, skills, the spell tree and casting in the world, played from the start.</summary>
+/// <summary>Experience, skills, the spell tree and casting in the world, played from the start.</summary>
 public class WorldSkillsTests
 {
     /// <summary>A new game from the main menu, in the world (a fresh save: level 99, 10000 coins and points, 10 mana).</summary>

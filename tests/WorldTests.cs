@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The world, scene 1, part 1: jobs J7-J15, J20-J23 and J3's F12, played from the start.</summary>
+/// <summary>The world, scene 1: load, walk, fight, items, chest, trader, equipment, pause, checkpoint, boss and F12, played from the start.</summary>
 public class WorldTests
 {
     // The main menu's Play, then the loading screen's frames: the world is up.
@@ -59,7 +59,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void J7_Load_SavedPlayerAndMonstersComeBack()
+    public void Load_SavedPlayerAndMonstersComeBack()
     {
         NewWorld();
         Game.Do("axis 1 1", "wait 1", "axis 0 0");
@@ -75,7 +75,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void J8_Walk_MovesFacesAndTheFollowerCopiesThePose()
+    public void Walk_MovesFacesAndTheFollowerCopiesThePose()
     {
         NewWorld();
         GameObject player = Game.Find("Player");
@@ -95,7 +95,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void J9_Sword_HitsLowerTheBarAndAKilledSlimeDropsItsLootAndStaysDead()
+    public void Sword_HitsLowerTheBarAndAKilledSlimeDropsItsLootAndStaysDead()
     {
         NewWorld();
         Game.Do("mouse", "frames 1");
@@ -125,7 +125,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void J9_Sword_AGhostRestoredAfterTwoSavesDropsTheLootItRolled()
+    public void Sword_AGhostRestoredAfterTwoSavesDropsTheLootItRolled()
     {
         NewWorld();
         int loot = Monster("Ghost").GetItemCountWorldSpawn().Sum(l => l.ItemWorld.Count);
@@ -138,7 +138,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void J10_Monsters_ChaseAndHurtUntilThePlayerFalls()
+    public void Monsters_ChaseAndHurtUntilThePlayerFalls()
     {
         NewWorld();
         Game.Do("enter Player DetectionZone", "frames 1");
@@ -166,7 +166,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void J10_Monsters_TheRebornPlayerWalksAndIsHurtAgain()
+    public void Monsters_TheRebornPlayerWalksAndIsHurtAgain()
     {
         NewWorld();
         FallBy("Ghost");
@@ -176,7 +176,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void J11_PickUp_FTakesTheGroundItemIntoTheFirstFreeSlot()
+    public void PickUp_FTakesTheGroundItemIntoTheFirstFreeSlot()
     {
         NewWorld();
         Game.Do("enter ZoneItem ItemWorld_2", "key F");
@@ -188,7 +188,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void J12_Chest_ItemMovedToThePlayerStaysAfterClosingAndReload()
+    public void Chest_ItemMovedToThePlayerStaysAfterClosingAndReload()
     {
         NewWorld();
         Game.Do("enter Player Chest");
@@ -214,7 +214,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void J12_Chest_ItKeepsItsItemsAndAnItemTakenOutStaysOut()
+    public void Chest_ItKeepsItsItemsAndAnItemTakenOutStaysOut()
     {
         NewWorld();
         Game.Do("click InventoryButton", "enter Player Chest", "key E", "frames 2", "key I", "key I");
@@ -226,7 +226,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void J13_TraderAndItemCells_ItemsGoAndComeBackAPotionHealsAndAnItemDrops()
+    public void TraderAndItemCells_ItemsGoAndComeBackAPotionHealsAndAnItemDrops()
     {
         NewWorld();
         Game.Do("enter Player Trader", "key G");
@@ -256,7 +256,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void J14_Equipment_ASwordInTheWeaponCellGivesItsBonusAndComesBack()
+    public void Equipment_ASwordInTheWeaponCellGivesItsBonusAndComesBack()
     {
         NewWorld();
         Game.Do("enter Player Trader", "key G", "click EquipmentButton");
@@ -277,7 +277,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void J14_Equipment_AnotherKindSwappedIntoTheWeaponCellClearsTheSwordsBonus()
+    public void Equipment_AnotherKindSwappedIntoTheWeaponCellClearsTheSwordsBonus()
     {
         NewWorld();
         Game.Do("enter Player Trader", "key G", "click EquipmentButton", "click Cell1", "click WeaponCell", "click Cell0", "click WeaponCell");
@@ -286,7 +286,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void J15_StatsPanel_ShowsTheStatsAndFillsTheBars()
+    public void StatsPanel_ShowsTheStatsAndFillsTheBars()
     {
         NewWorld();
         Assert.Equal(new[] { "30", "30", "10", "30", "3", "15%", "1", "5", "15%", "10000" },
@@ -298,7 +298,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void J20_PauseMenu_PausesResumesSavesAndQuits()
+    public void PauseMenu_PausesResumesSavesAndQuits()
     {
         NewWorld();
         Game.Do("key Escape");
@@ -326,7 +326,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void J21_Checkpoint_SavesThePlayerWhereHeStandsAndShowsItsMessage()
+    public void Checkpoint_SavesThePlayerWhereHeStandsAndShowsItsMessage()
     {
         NewWorld();
         HurtBy("Slime");
@@ -347,7 +347,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void J22_Boss_TouchShowsItsStatsRunCostsFivePercentFightLoadsTheBattle()
+    public void Boss_TouchShowsItsStatsRunCostsFivePercentFightLoadsTheBattle()
     {
         NewWorld();
         Enemies boss = Monster("BossGhost");
@@ -369,7 +369,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void J23_MinimapInventoryButtonAndF12()
+    public void MinimapInventoryButtonAndF12()
     {
         NewWorld();
         Game.Do("key M");
@@ -385,7 +385,7 @@ public class WorldTests
     }
 
     [Fact]
-    public void J23_InventoryCloseClosesTheWindowAndTimeRuns()
+    public void InventoryCloseClosesTheWindowAndTimeRuns()
     {
         NewWorld();
         Game.Do("click InventoryButton", "click InventoryClose");

@@ -6,7 +6,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class NewClassesTests
+/// <summary>The inventory window's stacking and sorting, and the skills tooltip.</summary>
+public class InventoryAndToolTipTests
 {
     private static ItemInfo[] Items()
     {

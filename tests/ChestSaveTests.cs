@@ -4,8 +4,8 @@ using Assets.BinarySerializer.ModelsSave;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The mended slips: chest items by ItemInfoId (the boss bonus and the checkpoint are checked by the J7 and J21 tests).</summary>
-public class SlipsTests
+/// <summary>A chest's saved slots come back as the items of their ItemInfoId.</summary>
+public class ChestSaveTests
 {
     private static ItemInfo[] Items() => Enumerable.Range(0, 6).Select(i =>
     {
