@@ -62,10 +62,10 @@ public class TriggerEnemy : MonoBehaviour
         // Pauses physics and scaled-time coroutines until RunPlayer or DataHolder sets timeScale
         // back to 1.
         Time.timeScale = 0;
-        Sprite imagine = gameObject.GetComponent<SpriteRenderer>().sprite as Sprite;
+        Sprite sprite = gameObject.GetComponent<SpriteRenderer>().sprite;
         enemyButtles.SetEnemies(enemy, gameObject);
 
-        image.sprite = imagine;
+        image.sprite = sprite;
         txtName.text = enemy.Name; // Имя
         txtAttack.text = Math.Round(enemy.Attack, 2).ToString();
         // Defense is shown as a percent, e.g. 0.15 shows 15.
@@ -85,24 +85,24 @@ public class TriggerEnemy : MonoBehaviour
         // 0 is sideways (flipX picks the side), 1 up, 2 down; any other value moves the player
         // nowhere.
         var position = playerController.GetPositionAnimation();
-        Vector3 v = new Vector3(0, 0, 0);
-        var v1 = 0.7f;
-        var v2 = 0.7f;
+        Vector3 offset = new Vector3(0, 0, 0);
+        var stepX = 0.7f;
+        var stepY = 0.7f;
         switch (position)
         {
             case 0:
                 var flipX = player.GetComponent<SpriteRenderer>().flipX;
-                v.x = flipX ? -v1 : v1;
+                offset.x = flipX ? -stepX : stepX;
                 break;
             case 1:
-                v.y = v2;
+                offset.y = stepY;
                 break;
             case 2:
-                v.y = -v2;
+                offset.y = -stepY;
                 break;
         }
         // Subtracts the facing offset, stepping the player 0.7 units back from the monster.
-        player.GetComponent<Transform>().transform.position -= v;
+        player.GetComponent<Transform>().position -= offset;
 
         // Fleeing costs 5% of max health, e.g. 5 of 100.
         PlayerCharacter.Health -= PlayerCharacter.HealthMax * 0.05f;
