@@ -11,7 +11,7 @@ public class EffectSlow : MonoBehaviour
 
     private int slow = 1;
     private float transparentDifference = 1f; // (все время уменьшается, чтоб появился эффект плавного исчезновения)
-    private GameObject objectSlow;
+    private GameObject detectionZone;
     private SpriteRenderer objImage;
 
     public void Init(int slow) // привязка
@@ -27,8 +27,8 @@ public class EffectSlow : MonoBehaviour
         this.transparentDifference /= slow; // присваиваю
         objImage = GetComponent<SpriteRenderer>();
         // Needs a sibling named "DetectionZone" under the parent.
-        objectSlow = this.transform.parent.Find("DetectionZone").GetComponent<Transform>().gameObject;
-        objectSlow.SetActive(false); // отлючаю точку от которой все двигаются
+        detectionZone = this.transform.parent.Find("DetectionZone").gameObject;
+        detectionZone.SetActive(false); // отлючаю точку от которой все двигаются
         StartCoroutine(UpdateTimeSecond());
     }
 
@@ -40,7 +40,7 @@ public class EffectSlow : MonoBehaviour
         {
             if (slow <= 0) // если время замедления вышло
             {
-                objectSlow.SetActive(true);
+                detectionZone.SetActive(true);
                 // Destroy also stops this coroutine after the current yield, so the loop does not
                 // run again.
                 Destroy(gameObject);
