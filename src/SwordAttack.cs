@@ -124,8 +124,8 @@ public class SwordAttack : MonoBehaviour
         IObjectSpecificationsMonster enemy = col.GetComponent<IObjectSpecificationsMonster>();
         if (enemy != null)
         {
-            Vector3 positionEnemy = transform.parent.position;
-            Vector2 knockBackValue = (col.transform.position - positionEnemy).normalized * knockBackForce;
+            Vector3 positionHolder = transform.parent.position;
+            Vector2 knockBackValue = (col.transform.position - positionHolder).normalized * knockBackForce;
             enemy.OnHit(PlayerCharacter.Attack + PlayerEquipment.Attack, knockBackValue);
         }
     }
