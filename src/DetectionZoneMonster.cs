@@ -11,7 +11,7 @@ public class DetectionZoneMonster : MonoBehaviour
     private List<Collider2D> detectedObject;
 
     private string tagTarget = "Player";
-    private string tagMove = "IsMoving";
+    private string parameterMove = "IsMoving";
     [SerializeField] private Collider2D col;
     private Animator animator;
 
@@ -20,7 +20,7 @@ public class DetectionZoneMonster : MonoBehaviour
         detectedObject = new List<Collider2D>();
 
         animator = GetComponentInParent<Animator>();
-        animator.SetBool(tagMove, false);
+        animator.SetBool(parameterMove, false);
     }
 
     public Collider2D GetDetectedObject()
@@ -39,7 +39,7 @@ public class DetectionZoneMonster : MonoBehaviour
         // ignored.
         if (collider.gameObject.tag == tagTarget && detectedObject.Count == 0)
         {
-            animator.SetBool(tagMove, true);
+            animator.SetBool(parameterMove, true);
             
             detectedObject.Add(collider);
         }
@@ -51,7 +51,7 @@ public class DetectionZoneMonster : MonoBehaviour
         // effect.
         if (collider.gameObject.tag == tagTarget && detectedObject.FirstOrDefault(x => x == collider) != null)
         {
-            animator.SetBool(tagMove, false);
+            animator.SetBool(parameterMove, false);
 
             detectedObject.Remove(collider);
         }
