@@ -105,9 +105,9 @@ public class LevelView : MonoBehaviour
         txtExpMax.text = levelSystem.GetExpToNextLevel(level).ToString();
     }
 
-    public void SetLevelSystem(Level levelAnimation) // отображение в игре
+    public void SetLevelSystem(Level levelSystem) // отображение в игре
     {
-        this.levelSystem = levelAnimation;
+        this.levelSystem = levelSystem;
     }
 
     public void SetLevelAnimation(LevelAnimation levelAnimation) // подписка на слушатели(для анимации)
