@@ -18,6 +18,6 @@ public class AssetsPFImageMagic : MonoBehaviour
     public Transform GetContent()
     {
         // Expects a child named "Content" directly under this object.
-        return transform.Find("Content").transform;
+        return transform.Find("Content");
     }
 }

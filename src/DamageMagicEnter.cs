@@ -22,7 +22,7 @@ public class DamageMagicEnter : MonoBehaviour, IPointerExitHandler, IPointerEnte
         textDamageMagic = GameObject.FindGameObjectWithTag("DamageMagicText").GetComponent<TextMeshProUGUI>();
 
         // Match by icon sprite; with no match the text keeps what it held before.
-        foreach (InfoSpell s in Resources.LoadAll("SpellMagic/DamageMagic", typeof(InfoSpell)))
+        foreach (InfoSpell spell in Resources.LoadAll("SpellMagic/DamageMagic", typeof(InfoSpell)))
         {
             Image image = eventData.pointerEnter.GetComponent<Image>();
 
@@ -33,9 +33,9 @@ public class DamageMagicEnter : MonoBehaviour, IPointerExitHandler, IPointerEnte
                 canvasDamageMagic.enabled = false;
                 return;
             }
-            if (s.Icon == image.sprite)
+            if (spell.Icon == image.sprite)
             {
-                textDamageMagic.text = s.Description;
+                textDamageMagic.text = spell.Description;
             }
         }
 

@@ -27,7 +27,7 @@ public class SpawnPoint : MonoBehaviour
     {
         if (collision.tag != "Player") return;
 
-        UseMessage($"Сохранение...");
+        UseMessage("Сохранение...");
         // The coroutine waits 2 seconds before closing. An earlier one is stopped first, so it
         // can't close a newer message early.
         StopAllCoroutines();
@@ -50,7 +50,7 @@ public class SpawnPoint : MonoBehaviour
     private void OnTriggerExit2D(Collider2D collision)
     {
         if (collision.tag != "Player") return;
-        UseMessage($"Удачи тебе мой друг!");
+        UseMessage("Удачи тебе мой друг!");
         StopAllCoroutines();
         StartCoroutine(TimeUpdateClose(5));
     }
