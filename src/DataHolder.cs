@@ -17,7 +17,7 @@ public class DataHolder : MonoBehaviour
         BinarySerializer.SerializePlayer(playerDataSerializer);
         // Keeps the monster stored by TriggerEnemy across scene loads; it must be set by a boss
         // collision first.
-        DontDestroyOnLoad(TriggerEnemy.enemyButtles.Obj);
+        DontDestroyOnLoad(TriggerEnemy.enemyButtle.Obj);
         // Undoes the pause set when the boss was touched.
         Time.timeScale = 1;
 

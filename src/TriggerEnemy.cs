@@ -35,7 +35,7 @@ public class TriggerEnemy : MonoBehaviour
 
     private Enemies enemy;
 
-    public static EnemyButtle enemyButtles;
+    public static EnemyButtle enemyButtle;
 
     [SerializeField] PlayerController playerController;
 
@@ -52,7 +52,7 @@ public class TriggerEnemy : MonoBehaviour
 
         Debug.Log(GetComponent<BoxCollider2D>() + " " + GetComponent<CircleCollider2D>());
         enemy = GetComponent<Enemies>();
-        enemyButtles = Resources.Load<EnemyButtle>("Enemies/Buttle/EnemyButtle");
+        enemyButtle = Resources.Load<EnemyButtle>("Enemies/Buttle/EnemyButtle");
 		if (!enemy.IsBoss)
 		{
 			return;
@@ -63,7 +63,7 @@ public class TriggerEnemy : MonoBehaviour
         // back to 1.
         Time.timeScale = 0;
         Sprite sprite = gameObject.GetComponent<SpriteRenderer>().sprite;
-        enemyButtles.SetEnemies(enemy, gameObject);
+        enemyButtle.SetEnemies(enemy, gameObject);
 
         image.sprite = sprite;
         txtName.text = enemy.Name; // Имя
@@ -107,7 +107,7 @@ public class TriggerEnemy : MonoBehaviour
         // Fleeing costs 5% of max health, e.g. 5 of 100.
         PlayerCharacter.Health -= PlayerCharacter.HealthMax * 0.05f;
 
-        enemyButtles.RemoveEnemies();
+        enemyButtle.RemoveEnemies();
         ButtleArena.gameObject.SetActive(false);
         Time.timeScale = 1;
     }
