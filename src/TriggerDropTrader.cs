@@ -33,7 +33,7 @@ public class TriggerDropTrader : MonoBehaviour, IPointerClickHandler
     /// Static, so every trader cell shares it. Holds the inventory slot index last moved into a
     /// cell.
     /// </summary>
-    private static int IDList = -1;
+    private static int lastMovedSlot = -1;
 
     public int GetIsChangeTrader()
     {
@@ -100,7 +100,7 @@ public class TriggerDropTrader : MonoBehaviour, IPointerClickHandler
             {
                 inventory.InventoryList[id].ItemObject = item;
                 movingObject.GetComponent<Image>().sprite = item.Img;
-                IDList = inventoryPlayer.GetCurrentID();
+                lastMovedSlot = inventoryPlayer.GetCurrentID();
                 inventoryPlayer.InitCurrentID(-1);
                 break;
             }
@@ -177,7 +177,7 @@ public class TriggerDropTrader : MonoBehaviour, IPointerClickHandler
             {
                 movingObject.GetComponent<Image>().sprite = cellEmpty;
                 UpdateVisualInventory(count, currentId, item);
-                IDList = inventoryPlayer.GetCurrentID();
+                lastMovedSlot = inventoryPlayer.GetCurrentID();
                 inventoryPlayer.InitCurrentID(-1);
                 break;
             }
@@ -241,7 +241,7 @@ public class TriggerDropTrader : MonoBehaviour, IPointerClickHandler
             if (item.Img.name == spriteName && item.Img.name != cellEmpty.name)
             {
                 Debug.Log("Вы используете = " + item.Name);
-                UserItem(item);
+                UseItem(item);
             }
         }
     }
@@ -249,7 +249,7 @@ public class TriggerDropTrader : MonoBehaviour, IPointerClickHandler
     /// <summary>
     /// Only Mana and Health items are consumed, one a use; other types leave the cell as it is.
     /// </summary>
-    private void UserItem(ItemInfo item)
+    private void UseItem(ItemInfo item)
     {
         switch (item.TypeHelp)
         {
