@@ -20,10 +20,10 @@ public class IntChest : MonoBehaviour
     public GameObject Inventory;
 
     //Открытие закрытие сундука
-    bool one = true;
+    bool isFirstPress = true;
 
     //Таг взаимодействия
-    private string tag;
+    private string colliderTag;
 
     #endregion
 
@@ -34,14 +34,14 @@ public class IntChest : MonoBehaviour
         // Copies saved chest contents into the loaded ItemInventoryList assets, matching each
         // asset to a saved list whose Id equals its IDLIST. An asset with no matching saved list
         // keeps its current items.
-        DataChestSerialized dataChestSerializeds = BinarySerializer.DeserializeChestList();
+        DataChestSerialized dataChest = BinarySerializer.DeserializeChestList();
 
         ItemInfo[] itemInfoslist = Resources.LoadAll<ItemInfo>("Item");
-        foreach (ItemInventoryList badge in itemInventoryList)
+        foreach (ItemInventoryList chestList in itemInventoryList)
         {
-            foreach (DataListSerialized list in dataChestSerializeds.lists)
+            foreach (DataListSerialized list in dataChest.lists)
             {
-                if (badge.IDLIST == list.Id)
+                if (chestList.IDLIST == list.Id)
                 {
                     List<ItemInventoryInfo> itemInventoryInfos = new List<ItemInventoryInfo>();
                     foreach (DataItemInfoSerialized item in list.items)
@@ -56,7 +56,7 @@ public class IntChest : MonoBehaviour
                     }
                     // Replaces the asset's whole list rather than merging it, so a saved list with
                     // no items leaves the chest empty.
-                    badge.ItemInventoryLists = itemInventoryInfos;
+                    chestList.ItemInventoryLists = itemInventoryInfos;
                 }
             }
 
@@ -73,20 +73,20 @@ public class IntChest : MonoBehaviour
     {
         // Only the most recent collider's tag is kept. Any exit clears it, even when another
         // collider is still inside.
-        tag = col.tag; // Узнает текущий тег, что бы можно было использовать механику сундука
+        colliderTag = col.tag; // Узнает текущий тег, что бы можно было использовать механику сундука
 
     }
 
     private void OnTriggerExit2D(Collider2D col)
     {
-        tag = null; // сбрасывает тег
+        colliderTag = null; // сбрасывает тег
     }
 
     void Update()
     {
 
         //Если таг игрока
-        if (tag == "Player")
+        if (colliderTag == "Player")
         {
             GetComponent<UpToolTip>().ToolTipOpen(1f);
             //Нажатие на клавишу
@@ -96,13 +96,13 @@ public class IntChest : MonoBehaviour
                 TabsSkills.IsActivateCanvas = -1;
 
                 //Если одно
-                if (one)
+                if (isFirstPress)
                 {
                     //Взаимодействие
                     animator.SetInteger("Chest", 1);
                     // The first press plays state 1. Later presses play state 3 until
                     // CloseChestInventory resets this flag.
-                    one = false;
+                    isFirstPress = false;
                 }
                 else //Иначе двойное
                 {
@@ -144,7 +144,7 @@ public class IntChest : MonoBehaviour
         Inventory.SetActive(false);
         // Resumes the time that Update stopped. Skipping this call leaves the whole game paused.
         Time.timeScale = 1;
-        one = true;
+        isFirstPress = true;
     }
 
 
