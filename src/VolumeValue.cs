@@ -61,7 +61,7 @@ public class VolumeValue : MonoBehaviour
         // Volume 0.5 shows as 100%, so full volume 1.0 shows as 200%.
         textMusicVolume.text = $"{System.Math.Round((musicVolume * 200))}%";
         // Pitch is shown rounded to two decimals, for example 1.234 shows as 1.23%.
-        textMusicPitch.text = $"{System.Math.Round((double)musicPitch, 2)}%";
+        textMusicPitch.text = $"{System.Math.Round(musicPitch, 2)}%";
         textMusicStereo.text = ReturnedMusicStereo(musicStereo);
         textMusicBlend.text = ReturnedMusicBlend(musicBlend);
 
@@ -113,9 +113,9 @@ public class VolumeValue : MonoBehaviour
         SetVolume(gameData.ResetMusicVolume());
     }
 
-    public void SetPitch(float vol)
+    public void SetPitch(float pitch)
     {
-        musicPitch = vol;
+        musicPitch = pitch;
         audioSrc.pitch = musicPitch;
         InitTextMusicResult();
     }
@@ -125,9 +125,9 @@ public class VolumeValue : MonoBehaviour
         SetPitch(gameData.ResetMusicPitch());
     }
 
-    public void SetStereo(float vol)
+    public void SetStereo(float stereo)
     {
-        musicStereo = vol;
+        musicStereo = stereo;
         audioSrc.panStereo = musicStereo;
         InitTextMusicResult();
     }
@@ -137,9 +137,9 @@ public class VolumeValue : MonoBehaviour
         SetStereo(gameData.ResetMusicStereo());
     }
 
-    public void SetBlend(float vol)
+    public void SetBlend(float blend)
     {
-        musicBlend = vol;
+        musicBlend = blend;
         audioSrc.spatialBlend = musicBlend;
         InitTextMusicResult();
     }
