@@ -19,7 +19,7 @@ public class LoadingMenu : MonoBehaviour
     
     void Start()
     {
-        if(File.Exists(Path.Combine(Application.persistentDataPath, "C199DEFEE8944EA88CFA66F876D5C7CF.dll2")))
+        if(File.Exists(Path.Combine(Application.persistentDataPath, BinarySerializer.PLAYER_SERIALIZED + BinarySerializer.END_PATH)))
         {
             txtPlay.text = "Продолжить";
             buttonPlayNew.gameObject.SetActive(true);

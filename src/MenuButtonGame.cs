@@ -26,7 +26,7 @@ public class MenuButtonGame : MonoBehaviour
     {
         var confirm = GameObject.FindGameObjectWithTag("Confirm");
         if (confirm != null)
-            confirm.gameObject.GetComponent<Canvas>().enabled = truth;
+            confirm.GetComponent<Canvas>().enabled = truth;
     }
 
     /// <summary>
@@ -35,12 +35,12 @@ public class MenuButtonGame : MonoBehaviour
     /// </summary>
     public void RestartGame()
     {
-        foreach (var item in BinarySerializer.serializedList.ToList())
+        foreach (var fileName in BinarySerializer.serializedList.ToList())
         {
-            var pathByte = Path.Combine(Application.persistentDataPath, item + ".dll2");
-            if (File.Exists(pathByte))
+            var filePath = Path.Combine(Application.persistentDataPath, fileName + BinarySerializer.END_PATH);
+            if (File.Exists(filePath))
             {
-                File.Delete(pathByte);
+                File.Delete(filePath);
             }
         }
         
