@@ -30,24 +30,24 @@ public class Menu : MonoBehaviour
     //Продолжить игру
     void Resume()
     {
-        IsPause(false);
+        SetPause(false);
     }
 
     //Остановить игру
     void Pause()
     {
-        IsPause(true);
+        SetPause(true);
     }
 
     /// <summary>
     /// Showing the menu, the time scale and the flag always change together, so none of the three
     /// can drift from the others.
     /// </summary>
-    private void IsPause(bool truth)
+    private void SetPause(bool isPaused)
     {
-        pauseMenuUI.SetActive(truth);
-        Time.timeScale = truth ? 0 : 1;
-        GameIsPaused = truth;
+        pauseMenuUI.SetActive(isPaused);
+        Time.timeScale = isPaused ? 0 : 1;
+        GameIsPaused = isPaused;
     }
 
     //Сохранение
@@ -55,7 +55,7 @@ public class Menu : MonoBehaviour
     {
         // Saving also closes the menu and resumes the game.
         SaveMore();
-        IsPause(false);
+        SetPause(false);
     }
 
     //Выйти до главного меню
