@@ -225,7 +225,7 @@ public class TriggerDropTrader : MonoBehaviour, IPointerClickHandler
                 // Each offset lies in [-0.2, 0.2). For example, NextDouble 0.75 gives 0.1.
                 float offsetX = (float)random.NextDouble() * 0.4f - 0.2f;
                 float offsetY = (float)random.NextDouble() * 0.4f - 0.2f;
-                ItemWorld.SpawnItemWorld(inventoryPlayer.GetComponent<Transform>().position + new Vector3(offsetX, offsetY, 0f), item, count);
+                ItemWorld.SpawnItemWorld(inventoryPlayer.transform.position + new Vector3(offsetX, offsetY, 0f), item, count);
                 GetComponent<Image>().sprite = cellEmpty;
                 textCell.gameObject.SetActive(false);
             }
