@@ -123,7 +123,7 @@ public class GameKeyboards : MonoBehaviour
 
     static private List<Spells> stepSlot = new List<Spells>() { null, null, null }; // Примимается ходов
     static private Dictionary<int, float> stepReturns = new Dictionary<int, float>();
-    static private float timeDefenseMonster = 0f;
+    static private float savedDefenseMonster = 0f;
     #endregion
     #region Обновление состояния боя
     public event EventHandler OnMotionCompleted;
@@ -220,12 +220,12 @@ public class GameKeyboards : MonoBehaviour
         spriteEnemy.GetComponent<SpriteRenderer>().sprite = enemyButtle.Obj.GetComponent<SpriteRenderer>().sprite;
         spriteEnemy.GetComponent<Animator>().runtimeAnimatorController = enemyButtle.Obj.GetComponent<Animator>().runtimeAnimatorController;
         renderPlayer = spritePlayer.GetComponent<SpriteRenderer>();
-        playerPos = spritePlayer.GetComponent<Transform>().transform;
+        playerPos = spritePlayer.GetComponent<Transform>();
         posStart = playerPos.position;
         playerAnimator = spritePlayer.GetComponent<Animator>();
 
         renderEnemy = spriteEnemy.GetComponent<SpriteRenderer>();
-        enemyPos = spriteEnemy.GetComponent<Transform>().transform;
+        enemyPos = spriteEnemy.GetComponent<Transform>();
         posMonsterStart = enemyPos.position;
         enemyAnimator = spriteEnemy.GetComponent<Animator>();
 
@@ -338,8 +338,8 @@ public class GameKeyboards : MonoBehaviour
                 if (statusFight == -1)
                 {
                     PlayerCharacter.Health -= (PlayerCharacter.HealthMax == 30) ? PlayerCharacter.Health * 0.2f : PlayerCharacter.Health * 0.7f;
-                    DataPlayerSerializer fight = BinarySerializer.DeserializePlayer();
-                    SaveDataPlayer(new Vector3(fight.PositionX, fight.PositionY, fight.PositionZ));
+                    DataPlayerSerializer savedPlayer = BinarySerializer.DeserializePlayer();
+                    SaveDataPlayer(new Vector3(savedPlayer.PositionX, savedPlayer.PositionY, savedPlayer.PositionZ));
                     GameOver();
                     return;
                 }
@@ -499,7 +499,7 @@ public class GameKeyboards : MonoBehaviour
         AddKoefKeyboards(GetHeshSetKeyboards());
         // The timer comes from the number shown in txtTime. If the text is not a number, TryParse
         // leaves time at 0 and the round ends on the next frame.
-        float.TryParse(txtTime.text.ToString(), out time);
+        float.TryParse(txtTime.text, out time);
         isKeyboards = true;
         statusFight = isAttackPlus ? 1 : 2;
     }
@@ -613,12 +613,12 @@ public class GameKeyboards : MonoBehaviour
             SceneManager.MoveGameObjectToScene(enemyButtle.Obj, SceneManager.GetActiveScene());
         }
     }
-    private static void SaveDataPlayer(Vector3 vector3)
+    private static void SaveDataPlayer(Vector3 position)
     {
-        DataPlayerSerializer playerJSON = new DataPlayerSerializer();
-        playerJSON.SaveChanges();
-        playerJSON.InitPositionPlayer(vector3.x, vector3.y, vector3.z);
-        BinarySerializer.SerializePlayer(playerJSON);
+        DataPlayerSerializer dataPlayer = new DataPlayerSerializer();
+        dataPlayer.SaveChanges();
+        dataPlayer.InitPositionPlayer(position.x, position.y, position.z);
+        BinarySerializer.SerializePlayer(dataPlayer);
     }
 
     #endregion
@@ -630,7 +630,7 @@ public class GameKeyboards : MonoBehaviour
     public bool SpellActivateBonus(Spells spells, bool isActivate, int useSlot, AttributeSpell.InfoSpellHelp infoSpellHelp = null)
     {
         List<AttributeSpell.InfoSpellHelp> infos = spells.AttributeSpell.InfoSpellHelps;
-        int index = isActivate ? 1 : -1;
+        int sign = isActivate ? 1 : -1;
         Debug.Log("Активация SpellActivateBonus");
         foreach (AttributeSpell.InfoSpellHelp infoSpellHelpTemp in infos.ToList())
         {
@@ -664,9 +664,9 @@ public class GameKeyboards : MonoBehaviour
                         return false;
                     }
                 case AttributeSpell.InfoSpellHelp.InfoSpellHelps.DefenseUpdate:
-                    // index is +1 or −1, so the same line adds the bonus and later takes it away.
+                    // sign is +1 or −1, so the same line adds the bonus and later takes it away.
                     // An Effect of 5 means +0.05 Defense.
-                    player.Defense += infoSpellHelpTemp.Effect / 100f * index;
+                    player.Defense += infoSpellHelpTemp.Effect / 100f * sign;
                     StaticInitTextUpgrade(1, $"{Math.Round(player.Defense * 100, 2)}%");
                     break;
                 case AttributeSpell.InfoSpellHelp.InfoSpellHelps.Health:
@@ -705,19 +705,19 @@ public class GameKeyboards : MonoBehaviour
                     enemy.Rollback = isActivate ? infoSpellHelpTemp.Duration - 1 : 0;
                     break;
                 case AttributeSpell.InfoSpellHelp.InfoSpellHelps.DefenseProc:
-                    enemy.Defense += (-infoSpellHelpTemp.Effect / 100f * index);
+                    enemy.Defense += (-infoSpellHelpTemp.Effect / 100f * sign);
                     break;
                 case AttributeSpell.InfoSpellHelp.InfoSpellHelps.DefenseMonsterResult:
                     if (isActivate)
                     {
                         // The enemy's old Defense is kept in a static field so it can be put back.
                         // A second such spell before expiry overwrites the saved value.
-                        timeDefenseMonster = enemy.Defense;
+                        savedDefenseMonster = enemy.Defense;
                         enemy.Defense = infoSpellHelpTemp.Effect;
                     }
                     else
                     {
-                        enemy.Defense = timeDefenseMonster;
+                        enemy.Defense = savedDefenseMonster;
                     }
                     break;
                 default:
@@ -745,7 +745,7 @@ public class GameKeyboards : MonoBehaviour
         Transform instance = Instantiate(AssetsPFImageMagic.Instance.pfImageMagic, parentMag.position, Quaternion.identity, parentMag);
         instance.name = "DamageMagic" + key;
         instance.GetComponent<Image>().sprite = img;
-        instance.transform.Find("Rollback").GetComponent<TMPro.TextMeshProUGUI>().text = step.ToString();
+        instance.Find("Rollback").GetComponent<TMPro.TextMeshProUGUI>().text = step.ToString();
     }
     public int UpdateStatusDamageMagic(string name)
     {
@@ -758,7 +758,7 @@ public class GameKeyboards : MonoBehaviour
         Debug.Log("Проверяем уже созданный объект");
         // The remaining duration lives only in the icon's text. Text that is not a number removes
         // the effect at once.
-        bool isOK = int.TryParse(tr.transform.Find("Rollback").GetComponent<TMPro.TextMeshProUGUI>().text, out int stepNow);
+        bool isOK = int.TryParse(tr.Find("Rollback").GetComponent<TMPro.TextMeshProUGUI>().text, out int stepNow);
         if (!isOK)
         {
             Debug.Log("Уничтожаем объект");
@@ -767,7 +767,7 @@ public class GameKeyboards : MonoBehaviour
         }
         stepNow--;
         if (stepNow > 0)
-            tr.transform.Find("Rollback").GetComponent<TMPro.TextMeshProUGUI>().text = stepNow.ToString();
+            tr.Find("Rollback").GetComponent<TMPro.TextMeshProUGUI>().text = stepNow.ToString();
         else
         {
             Debug.Log("Уничтожаем объект");
@@ -852,7 +852,7 @@ public class GameKeyboards : MonoBehaviour
     {
         renderPlayer.color = Color_UI.ColorGameHIT;
         var canvas = GameObject.Find("Interface_Player");
-        float hp = enemy.Attack;
+        float damage = enemy.Attack;
         double isDefence = new System.Random().NextDouble();
         Debug.Log($"{player.Defense + PlayerEquipment.Defense / 100f} = зашита игрока!");
         // Player blocking adds base Defense to equipment Defense, which is stored as a percent.
@@ -862,7 +862,7 @@ public class GameKeyboards : MonoBehaviour
             AddTextDamageBlock(canvas, posStart);
             return;
         }
-        AddTextDamage(canvas, hp, posStart);
+        AddTextDamage(canvas, damage, posStart);
         PlayerCharacter.Health -= enemy.Attack;
         if (PlayerCharacter.Health <= 0)
         {
