@@ -235,11 +235,11 @@ public class Enemies : MonoBehaviour, IObjectSpecificationsMonster
         Ratio = dataEnemy.Ratio;
         Rollback = dataEnemy.Rollback;
 
-        foreach (var item in dataEnemy.ItemCountData)
+        foreach (var itemData in dataEnemy.ItemCountData)
         {
             // Each saved pair is (index into item, count).
-            itemCount.Add(new EnemiesItemWorld(this.item[item.Item1], item.Item2));
-            itemCountData.Add(item);
+            itemCount.Add(new EnemiesItemWorld(item[itemData.Item1], itemData.Item2));
+            itemCountData.Add(itemData);
         }
     }
 
@@ -337,14 +337,14 @@ public class Enemies : MonoBehaviour, IObjectSpecificationsMonster
     {
         Health -= damage;
 
-        Image imagine = transform?.Find("Canvas")?.Find("Strip")?.GetComponent<Image>();
-        if (imagine == null)
+        Image strip = transform?.Find("Canvas")?.Find("Strip")?.GetComponent<Image>();
+        if (strip == null)
         {
             return;
         }
 
         // Bar fill is health over max, e.g. 45 of 60 gives 0.75.
-        imagine.fillAmount = (Health * 1.0f) / (HealthMax * 1.0f);
+        strip.fillAmount = Health / HealthMax;
     }
 
     public void OnHit(float damage, Vector2 knockback)
@@ -378,13 +378,13 @@ public class Enemies : MonoBehaviour, IObjectSpecificationsMonster
     private void DeadMonsterIsAll()
     {
         EnemyInfo enemies = Resources.Load<EnemyInfo>("Enemies/Enemies_all");
-        foreach (var item in enemies.Enemies)
+        foreach (var enemy in enemies.Enemies)
         {
-            if (item.name == PrefabName)
+            if (enemy.name == PrefabName)
             {
                 // Returns right after Remove, since modifying the list would break continued
                 // enumeration.
-                enemies.Enemies.Remove(item);
+                enemies.Enemies.Remove(enemy);
                 PlayerCharacter.EnemyDefeated.Add(PrefabName);
                 return;
             }
