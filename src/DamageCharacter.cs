@@ -103,12 +103,12 @@ public class DamageCharacter : MonoBehaviour, IDamageble
         // same slot can be chosen twice, so fewer than three items may be lost.
         for (int i = 0; i < 3; i++)
         {
-            int numberOfItems = random.Next(i, 20);
-            inventory.InventoryList[numberOfItems].Count = 0;
+            int slot = random.Next(i, 20);
+            inventory.InventoryList[slot].Count = 0;
             // An emptied slot points at the item with Id 0, and First throws if no such item
             // exists.
-            inventory.InventoryList[numberOfItems].ItemObject = itemInfos.First(x => x.Id == 0);
-            Debug.Log($"Вы потеряли в инвентаре {numberOfItems}");
+            inventory.InventoryList[slot].ItemObject = itemInfos.First(x => x.Id == 0);
+            Debug.Log($"Вы потеряли в инвентаре {slot}");
         }
         // The losses are written to the save file before the player is restored.
         SaveInventory(inventory);
