@@ -229,9 +229,9 @@ public class PlayerController : MonoBehaviour
         countLevelUp++;
     }
 
-    private void Flash(Material levelUp)
+    private void Flash(Material material)
     {
-        spriteRenderer.material = levelUp;
+        spriteRenderer.material = material;
     }
 
     //Attack
