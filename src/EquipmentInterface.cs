@@ -94,9 +94,7 @@ public class EquipmentInterface : MonoBehaviour
     {
         UnityEngine.UI.Image image = cellItemRight.GetComponent<UnityEngine.UI.Image>();
 
-        Sprite sprite = image.sprite;
-
-        string nameImage = sprite.name;
+        string nameImage = image.sprite.name;
 
         // Clears the "in use" state, the bonus and the item first, so a sprite that matches no
         // sword leaves the slot unused, as the empty one.
@@ -131,9 +129,7 @@ public class EquipmentInterface : MonoBehaviour
     {
         UnityEngine.UI.Image image = cellItemLeft.GetComponent<UnityEngine.UI.Image>();
 
-        Sprite sprite = image.sprite;
-
-        string nameImage = sprite.name;
+        string nameImage = image.sprite.name;
 
         IsUseItemLeftEquipment(false);
         PlayerEquipment.Defense = 0;
