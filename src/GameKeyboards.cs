@@ -604,7 +604,7 @@ public class GameKeyboards : MonoBehaviour
         if (enemy.Health <= 0)
         {
             //Сохранили нашего игрока
-            PlayerCharacter.IsExpUpgrade += enemy.Exp;
+            PlayerCharacter.ExpUpgrade += enemy.Exp;
             SaveDataPlayer(new Vector3(enemy.Position.x, enemy.Position.y, enemy.Position.z));
             
             PlayerCharacter.SetExpAnimation(true);

@@ -42,15 +42,15 @@ public class Level
     }
 
     /// <summary>
-    /// Takes the pending PlayerCharacter.IsExpUpgrade, carries it into as many levels as it fills,
+    /// Takes the pending PlayerCharacter.ExpUpgrade, carries it into as many levels as it fills,
     /// and writes level and exp back to PlayerCharacter so the next save keeps them. For example,
     /// at level 0 with 50 exp, 300 more gives level 2 with 50 exp (100 + 200 spent).
     /// </summary>
     public void AddExp()
     {
-        int amount = PlayerCharacter.IsExpUpgrade;
+        int amount = PlayerCharacter.ExpUpgrade;
         // Накопленный опыт забран: победа в бою прибавляет к нему через +=
-        PlayerCharacter.IsExpUpgrade = 0;
+        PlayerCharacter.ExpUpgrade = 0;
 
         if (amount <= 0)
             return;

@@ -46,7 +46,7 @@ public class LevelView : MonoBehaviour
             PlayerCharacter.SetExpAnimation(false);
 
             textExp = Instantiate(objTextLvlExp, canvasTextExp.transform.position, Quaternion.identity, canvasTextExp.transform); // создаю объект
-            textExp.text = $"+ {PlayerCharacter.IsExpUpgrade} exp"; // присваиваю ему нужное значение
+            textExp.text = $"+ {PlayerCharacter.ExpUpgrade} exp"; // присваиваю ему нужное значение
 
             // Experience is added when the text spawns, not when the animation ends, so the bar
             // moves during the pause.
@@ -89,7 +89,7 @@ public class LevelView : MonoBehaviour
         if (isTextExp) // если идет анимка, кнопки не работают
             return;
 
-        PlayerCharacter.IsExpUpgrade = exp; // что скопилось
+        PlayerCharacter.ExpUpgrade = exp; // что скопилось
         PlayerCharacter.SetExpAnimation(true); // вызов анимации (в update слушает)
     }
 

@@ -35,7 +35,7 @@ public abstract class PlayerCharacter
     private static float ratio;
     private static int level;
     private static int exp;
-    private static int isExpUpgrade; // для опыта (шара)
+    private static int expUpgrade; // для опыта (шара)
     private static bool expAnimation; // анимация опыта
     private static int money;
 
@@ -150,7 +150,7 @@ public abstract class PlayerCharacter
     /// <summary>
     /// Amount shown in the floating exp text; set before calling SetExpAnimation(true).
     /// </summary>
-    public static int IsExpUpgrade { get => isExpUpgrade; set => isExpUpgrade = value; }
+    public static int ExpUpgrade { get => expUpgrade; set => expUpgrade = value; }
     /// <summary>
     /// Polled each frame by LevelView, which resets the flag itself.
     /// </summary>
