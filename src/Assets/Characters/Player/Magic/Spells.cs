@@ -15,9 +15,9 @@ namespace Assets.Characters.Player.Magic
             Debug.Log("Активация навыка");
         }
 
-        public virtual void Activate(Vector3 vector3, int direction, bool flip)
+        public virtual void Activate(Vector3 position, int direction, bool flip)
         {
-            Debug.Log($"Активация навыка Vector3 = {vector3} direction = {direction} flip = {flip}");
+            Debug.Log($"Активация навыка Vector3 = {position} direction = {direction} flip = {flip}");
         }
     }
 }
@@ -66,7 +66,7 @@ namespace Assets.Characters.Player.Magic.Spell
         /// direction 0 is horizontal with flip choosing left; 1 is up; 2 is down. Any other value
         /// leaves both speeds at 0.05, the parent unset and the default sprite.
         /// </summary>
-        public override void Activate(Vector3 vector3, int direction, bool flip)
+        public override void Activate(Vector3 position, int direction, bool flip)
         {
             Sprite imageSpellsActivate = ImageUI.GetEmptySprite();
 
@@ -265,9 +265,9 @@ namespace Assets.Characters.Player.Magic.SpellMagic
             MagicActivateAssets.Instance.UpdateAuras();
             ActivateSpell();
         }
-        public override void Activate(Vector3 vector3, int direction, bool flip)
+        public override void Activate(Vector3 position, int direction, bool flip)
         {
-            base.Activate(vector3, direction, flip);
+            base.Activate(position, direction, flip);
         }
 
         private void ActivateSpell()
@@ -380,7 +380,7 @@ namespace Assets.Characters.Player.Magic.SpellMagic
 
             Activate(positionPlayer.position, playerController.GetPositionAnimation(), spriteRenderer.flipX);
         }
-        public override void Activate(Vector3 vector3, int direction, bool flip)
+        public override void Activate(Vector3 position, int direction, bool flip)
         {
             Sprite imageSpellsActivate = ImageUI.GetEmptySprite();
 

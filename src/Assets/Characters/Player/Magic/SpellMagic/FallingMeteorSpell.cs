@@ -64,7 +64,7 @@ namespace Assets.Characters.Player.Magic.SpellMagic
     /// Sets the start point and direction. Unflipped, the meteor starts at local (-1200, 1300) and
     /// moves +0.05 x and -0.05 y per step. Flipped, both x values change sign.
     /// </summary>
-    public override void Activate(Vector3 vector3, int direction, bool flip)
+    public override void Activate(Vector3 position, int direction, bool flip)
     {
       Sprite imageMagic = ImageUI.GetEmptySprite();
       speedX = .05f;

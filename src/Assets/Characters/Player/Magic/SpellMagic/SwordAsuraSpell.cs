@@ -38,9 +38,9 @@ namespace Assets.Characters.Player.Magic.SpellMagic
       MagicActivateAssets.Instance.UpdateAuras();
       ActivateSpell();
     }
-    public override void Activate(Vector3 vector3, int direction, bool flip)
+    public override void Activate(Vector3 position, int direction, bool flip)
     {
-      base.Activate(vector3, direction, flip);
+      base.Activate(position, direction, flip);
     }
     private void ActivateSpell()
     {
