@@ -118,7 +118,7 @@ namespace Assets.Characters.Player.Magic.Spell
             magicActivate.GetComponent<UnityEngine.UI.Image>().sprite = imageSpellsActivate;
             // Resetting the local position puts the projectile at its direction anchor whatever
             // spawn point Instantiate used.
-            magicActivate.transform.localPosition = new Vector3(0, 0, 0);
+            magicActivate.localPosition = new Vector3(0, 0, 0);
 
             status = true;
 
@@ -296,8 +296,7 @@ namespace Assets.Characters.Player.Magic.SpellMagic
 
         private void UseAuraMultiple()
         {
-            Transform CanvasAura = MagicActivateAssets.Instance.CanvasAura;
-            magicAuraActivate = Instantiate(MagicActivateAssets.Instance.pfMagicAuraActivate, positionPlayer.localPosition, Quaternion.identity, CanvasAura.transform);
+            magicAuraActivate = Instantiate(MagicActivateAssets.Instance.pfMagicAuraActivate, positionPlayer.localPosition, Quaternion.identity, MagicActivateAssets.Instance.CanvasAura);
             magicAuraActivate.name = NAME_AURA;
 
             MagicActivateAssets.Instance.InitDataAuraMultiple(ref magicAuraActivate, colorLightBlue);
@@ -318,10 +317,10 @@ namespace Assets.Characters.Player.Magic.SpellMagic
 
             // A monster keeps at most one slow effect: an old one is removed before the new one is
             // attached.
-            Transform hasEffectAuraSlow = col.transform.Find(NAME_AURA_EFFECT);
-            if (hasEffectAuraSlow != null)
+            Transform oldEffect = col.transform.Find(NAME_AURA_EFFECT);
+            if (oldEffect != null)
             {
-                Destroy(hasEffectAuraSlow.gameObject);
+                Destroy(oldEffect.gameObject);
             }
 
             Transform monsterObject = col.GetComponent<Transform>();
@@ -329,7 +328,7 @@ namespace Assets.Characters.Player.Magic.SpellMagic
             Transform auraEffect = Instantiate(MagicActivateAssets.Instance.pfMagicAuraEffect, monsterObject.position, Quaternion.identity, monsterObject);
             // This name must equal NAME_AURA_EFFECT, or the lookup above will miss the previous
             // effect.
-            auraEffect.name = "EffectAuraSlow";
+            auraEffect.name = NAME_AURA_EFFECT;
             auraEffect.GetComponent<EffectSlow>().Init(AttributeSpell.Step);
 
             // The whole aura is destroyed on the first non-boss monster it touches, so one cast
@@ -428,7 +427,7 @@ namespace Assets.Characters.Player.Magic.SpellMagic
             }
 
             magicActivate.GetComponent<UnityEngine.UI.Image>().sprite = imageSpellsActivate;
-            magicActivate.transform.localPosition = new Vector3(0, 0, 0);
+            magicActivate.localPosition = new Vector3(0, 0, 0);
 
             status = true;
 
@@ -436,10 +435,10 @@ namespace Assets.Characters.Player.Magic.SpellMagic
                 Update();
             });
 
-            CriticalShotSpell fireballSpell = magicActivate.gameObject.AddComponent<CriticalShotSpell>();
-            fireballSpell.AttributeSpell = AttributeSpell;
-            fireballSpell.magicActivate = magicActivate;
-            fireballSpell.functionUpdater = functionUpdater;
+            CriticalShotSpell criticalShotSpell = magicActivate.gameObject.AddComponent<CriticalShotSpell>();
+            criticalShotSpell.AttributeSpell = AttributeSpell;
+            criticalShotSpell.magicActivate = magicActivate;
+            criticalShotSpell.functionUpdater = functionUpdater;
         }
 
         private void OnTriggerEnter2D(Collider2D col)
