@@ -86,7 +86,7 @@ namespace Assets.Characters.Player.Magic.SpellMagic
       if (imageMagic == null)
         imageMagic = ImageUI.GetEmptySprite();
       (magicActivateMeteor.GetComponent<Image>()).sprite = imageMagic;
-      magicActivateMeteor.transform.localPosition = new Vector3(distanceX, distanceY, 0f);
+      magicActivateMeteor.localPosition = new Vector3(distanceX, distanceY, 0f);
       status = true;
       // The FunctionUpdater drives this instance's Update. The copy added to the meteor keeps
       // status false, so its own Update returns at once.
@@ -144,15 +144,15 @@ namespace Assets.Characters.Player.Magic.SpellMagic
       Transform effect = col.transform.Find(NAME_AURA_EFFECT);
       if (effect != null) Destroy(effect.gameObject);
       Transform positionMonster = col.GetComponent<Transform>();
-      Transform fallingMeteorTest =
+      Transform auraEffect =
         Instantiate(MagicActivateAssets.Instance.pfMagicAuraEffect, positionMonster.position, Quaternion.identity, positionMonster);
-      fallingMeteorTest.name = NAME_AURA_EFFECT;
-      fallingMeteorTest.GetComponent<EffectSlow>().Init(AttributeSpell.Step);
+      auraEffect.name = NAME_AURA_EFFECT;
+      auraEffect.GetComponent<EffectSlow>().Init(AttributeSpell.Step);
     }
     private void HitMonster(IObjectSpecificationsMonster enemy, Collider2D col)
     {
       Vector3 pos = transform.parent.position;
-      Vector2 direction = (Vector2)(col.transform.position - pos).normalized;
+      Vector2 direction = (col.transform.position - pos).normalized;
       // Damage is twice the player's attack, with knockback pointing away from the meteor's
       // parent.
       enemy.OnHit(PlayerCharacter.Attack * 2, direction);

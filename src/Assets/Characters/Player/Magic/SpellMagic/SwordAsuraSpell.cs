@@ -60,7 +60,7 @@ namespace Assets.Characters.Player.Magic.SpellMagic
       Transform canvasAura = MagicActivateAssets.Instance.CanvasAura;
       magicAuraActivate = Instantiate(
         MagicActivateAssets.Instance.pfMagicAuraActivate,
-        positionPlayer.localPosition, Quaternion.identity, canvasAura.transform);
+        positionPlayer.localPosition, Quaternion.identity, canvasAura);
       magicAuraActivate.name = NAME_AURA;
       MagicActivateAssets.Instance.InitDataAuraMultiple(ref magicAuraActivate, colorRed);
     }
