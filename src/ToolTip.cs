@@ -38,13 +38,13 @@ public class ToolTip : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler,
     /// <summary>
     /// Only pointer events over objects with this tag show, hide or unlock.
     /// </summary>
-    const string tag = "SkillCommon";
+    const string skillTag = "SkillCommon";
 
 
 
     public void OnPointerEnter(PointerEventData eventData)
     {
-        if (eventData.pointerEnter.tag == tag )
+        if (eventData.pointerEnter.tag == skillTag )
         {
            TolTipInfoSkill(eventData);
         }
@@ -66,33 +66,33 @@ public class ToolTip : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler,
         var image = eventData.pointerEnter.GetComponent<Image>();
 
         // Отступ
-        Vector3 vector3 = new Vector3(0.12f, 0.12f, 0f);
+        Vector3 offset = new Vector3(0.12f, 0.12f, 0f);
 
         // X
         if (min.x == 0.5 || min.y == 0.5)
         {
             // For a middle anchor there is no horizontal offset, and it moves up from the bottom
             // edge and down from the top edge.
-            vector3.x = 0f;
-            vector3.y *= min.y == 0 ? 1 : -1;
+            offset.x = 0f;
+            offset.y *= min.y == 0 ? 1 : -1;
         }
         else
         {
             if (min.y > 0.5f)
             {
                 // For top corners the offset points toward the inside horizontally.
-                vector3.x *= min.x == 0f ? 1 : -1;
+                offset.x *= min.x == 0f ? 1 : -1;
             }
             else if (min.y < 0.5f)
             {
                 // For bottom corners the horizontal sign is the reverse of the top corners.
-                vector3.x *= min.x == 0f ? -1 : 1;
+                offset.x *= min.x == 0f ? -1 : 1;
             }
         }
 
         // Координаты
-        toolTipManager.transform.GetComponent<RectTransform>().transform.position 
-            = eventData.pointerEnter.GetComponent<RectTransform>().transform.position + vector3;
+        toolTipManager.transform.GetComponent<RectTransform>().position 
+            = eventData.pointerEnter.GetComponent<RectTransform>().position + offset;
 
         // Вывод
         toolTipManager.SetAndShowToolTip(image, nameSkill, descriptionSkills, priceSkills);
@@ -101,7 +101,7 @@ public class ToolTip : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler,
 
     public void OnPointerExit(PointerEventData eventData)
     {
-        if (eventData.pointerEnter.tag == tag)
+        if (eventData.pointerEnter.tag == skillTag)
         {
             toolTipManager.HideToolTip();
         }
@@ -109,7 +109,7 @@ public class ToolTip : MonoBehaviour, IPointerEnterHandler, IPointerExitHandler,
 
     public void OnPointerClick(PointerEventData eventData)
     {
-        if (eventData.pointerEnter.tag == tag)
+        if (eventData.pointerEnter.tag == skillTag)
         {
             // Проверка талантов
             toolTipManager.ValidateUnlocked(eventData.pointerClick.name, priceSkills);
