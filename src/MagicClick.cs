@@ -29,12 +29,12 @@ public class MagicClick : MonoBehaviour, IPointerExitHandler, IPointerEnterHandl
 
     private void Start()
     {
-        OnChangeAttributeSpell += MagicClick_OnChangeAttributeSpell1;
+        OnChangeAttributeSpell += MagicClick_OnChangeAttributeSpell;
         // Invoked once at start so the cell shows the saved slot state before any click.
         OnChangeAttributeSpell?.Invoke();
     }
 
-    private void MagicClick_OnChangeAttributeSpell1()
+    private void MagicClick_OnChangeAttributeSpell()
     {
         Image imageMagic = GetComponent<Image>();
 
@@ -44,13 +44,13 @@ public class MagicClick : MonoBehaviour, IPointerExitHandler, IPointerEnterHandl
 
         Sprite numberSprite = null;
         string numberSlot = "ImageNumberSlot"; // имя объекта
-        Transform numberSlotIs = transform.Find(numberSlot);
+        Transform oldNumberSlot = transform.Find(numberSlot);
 
-        if (numberSlotIs != null) // если уже инициализирован объект, то удаляем
+        if (oldNumberSlot != null) // если уже инициализирован объект, то удаляем
         {
             // Destroy is deferred to the end of the frame, so the old badge briefly coexists with
             // the new one; the name lookup then finds whichever comes first.
-            Destroy(numberSlotIs.gameObject);
+            Destroy(oldNumberSlot.gameObject);
         }
 
         // A slot badge is drawn only when the slot color equals the base magic color; slots 1 to 3
@@ -82,7 +82,7 @@ public class MagicClick : MonoBehaviour, IPointerExitHandler, IPointerEnterHandl
                     imageMagic.transform); // обращаемся к холсту магий
 
                 objNumber.name = numberSlot; // дали имя
-                objNumber.transform.localPosition = position; // дал позицию
+                objNumber.localPosition = position; // дал позицию
                 objNumber.GetComponent<Image>().sprite = numberSprite; // дал спрайт
             }
         }
