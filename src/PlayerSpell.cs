@@ -49,16 +49,16 @@ public class PlayerSpell : MonoBehaviour
         // One level of slack: ConditionLevel 5 already allows buying at level 4.
         if (PlayerCharacter.Level < spell.AttributeSpell.ConditionLevel - 1)
             return result;
-        bool money = PlayerCharacter.Money >= spell.AttributeSpell.Price;
-        string mess = "Недостаточно средств";
-        if (money)
+        bool canAfford = PlayerCharacter.Money >= spell.AttributeSpell.Price;
+        string message = "Недостаточно средств";
+        if (canAfford)
         {
             PlayerCharacter.Money -= spell.AttributeSpell.Price;
             spell.AttributeSpell.IsBy = true;
-            mess = "Покупка, произошла успешно";
+            message = "Покупка, произошла успешно";
         }
         // Money is taken only when affordable; the flag returned is whether the purchase happened.
-        return (result.Item1 = money, result.Item2 = mess);
+        return (result.Item1 = canAfford, result.Item2 = message);
     }
 
     public string SlotUse(Spells spell)
