@@ -49,14 +49,14 @@ public class ScillsInterface : MonoBehaviour
         // Drops the first enum value so it shows in neither tree.
         skillTypes.RemoveAt(0);
 
-        var chek = true;
+        var isCommon = true;
         foreach (var sk in skillTypes)
         {
             // Relies on enum order: MonsterBoost and every type after it go to the monster tree,
             // the rest to the common tree.
             if (sk == PlayerSkills.SkillType.MonsterBoost)
-                chek = false;
-            if (chek)
+                isCommon = false;
+            if (isCommon)
                 skillTypesCommon.Add(sk);
             else
                 skillTypesMonsters.Add(sk);

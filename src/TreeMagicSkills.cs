@@ -74,7 +74,7 @@ public class TreeMagicSkills : MonoBehaviour
         }
 
         // инициализация объектов для подсказок
-        foreach (var in_magic in spell.AttributeSpell.InfoSpellHelps.ToList())
+        foreach (var spellHelp in spell.AttributeSpell.InfoSpellHelps.ToList())
         {
             // Without a parent position no tooltip icons are created at all.
             if (DamageAssets.Instance.damageMagicPosition == null)
@@ -86,7 +86,7 @@ public class TreeMagicSkills : MonoBehaviour
                 DamageAssets.Instance.damageMagicPosition); // создаем объект, находящийся в Canvas
 
             damageMagicObj.name = nameObject; // дали имя
-            damageMagicObj.GetComponent<Image>().sprite = in_magic.HelpFullInfo.Icon; // присваиваем иконку
+            damageMagicObj.GetComponent<Image>().sprite = spellHelp.HelpFullInfo.Icon; // присваиваем иконку
         }
     }
 
