@@ -21,11 +21,10 @@ namespace Assets.BinarySerializer.ModelsSave
       var listInventory = Resources.LoadAll<ItemInventoryList>("Item/ItemInventory");
       foreach (var list in listInventory)
       {
-        List<DataItemInfoSerialized> itemsSerializedLists = GetItems(list.ItemInventoryLists);
         DataListSerialized dataList = new DataListSerialized
         {
           Id = list.IDLIST,
-          items = itemsSerializedLists
+          items = GetItems(list.ItemInventoryLists)
         };
         lists.Add(dataList);
       }
