@@ -70,7 +70,7 @@ public class EquipmentInterface : MonoBehaviour
     public void ActivateCanvas()
     {
         // Shows 2 while the panel is closed and -1 while it is open, as read before any toggle.
-        TabsSkills.IsActivateCanvas = canvasEquipment.gameObject.activeSelf ? -1 : 2;
+        TabsSkills.CanvasRequest = canvasEquipment.gameObject.activeSelf ? -1 : 2;
         // Each cell gets its Button_UI once; later calls only set its click again.
         if (cellItemRight.GetComponent<Button_UI>() == null)
             cellItemRight.AddComponent<Button_UI>();

@@ -93,7 +93,7 @@ public class IntChest : MonoBehaviour
             if (Input.GetKeyDown(KeyCode.E))
             {
                 // Setting this to -1 is also what EquipmentInterface does when its panel is open.
-                TabsSkills.IsActivateCanvas = -1;
+                TabsSkills.CanvasRequest = -1;
 
                 //Если одно
                 if (isFirstPress)

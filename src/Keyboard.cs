@@ -109,7 +109,7 @@ public class Keyboard : MonoBehaviour
                 Time.timeScale = 1;
                 inv.allItemInventoryList[inv.IDLIST].Remove(inv.maxCountPlayer);
             }
-            TabsSkills.IsActivateCanvas = -1;
+            TabsSkills.CanvasRequest = -1;
 
             inv.InventoryUpdateVisual();
             inventory.SetActive(!inventory.activeSelf);

@@ -39,7 +39,7 @@ public class ScillsInterface : MonoBehaviour
     public void CanvasActivate()
     {
         // 1 asks to open the screen when it is hidden, -1 asks to close it.
-        TabsSkills.IsActivateCanvas = !canvasScills.gameObject.activeSelf ? 1 : -1;
+        TabsSkills.CanvasRequest = !canvasScills.gameObject.activeSelf ? 1 : -1;
     }   
 
     void Start()

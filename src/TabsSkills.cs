@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class TabsSkills : MonoBehaviour
 {
-    public static int IsActivateCanvas;
+    public static int CanvasRequest;
 
     [Header("Полотно навыков")]
     [SerializeField] private Canvas canvasSkills;
@@ -16,7 +16,7 @@ public class TabsSkills : MonoBehaviour
 
     private void Update()
     {
-        switch (IsActivateCanvas)
+        switch (CanvasRequest)
         {
             case 1:
                 canvasSkills.gameObject.SetActive(true);
@@ -33,6 +33,6 @@ public class TabsSkills : MonoBehaviour
             default:
                 return;
         }
-        IsActivateCanvas = 0;
+        CanvasRequest = 0;
     }
 }
