@@ -55,7 +55,7 @@ public class MagicClick : MonoBehaviour, IPointerExitHandler, IPointerEnterHandl
 
         // A slot badge is drawn only when the slot color equals the base magic color; slots 1 to 3
         // have sprites, any other number shows none.
-        if (imageMagic.color == Color_UI.ColorMagiсBase)
+        if (imageMagic.color == Color_UI.ColorMagicBase)
         {
             switch (number)
             {
@@ -108,7 +108,7 @@ public class MagicClick : MonoBehaviour, IPointerExitHandler, IPointerEnterHandl
         // saved color.
         colorStart = GetComponent<Image>().color;
 
-        GetComponent<Image>().color = Color_UI.ColorMagiсBase;
+        GetComponent<Image>().color = Color_UI.ColorMagicBase;
     }
 
     public void OnPointerExit(PointerEventData eventData)
