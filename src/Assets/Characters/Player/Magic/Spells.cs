@@ -326,8 +326,6 @@ namespace Assets.Characters.Player.Magic.SpellMagic
             Transform monsterObject = col.GetComponent<Transform>();
 
             Transform auraEffect = Instantiate(MagicActivateAssets.Instance.pfMagicAuraEffect, monsterObject.position, Quaternion.identity, monsterObject);
-            // This name must equal NAME_AURA_EFFECT, or the lookup above will miss the previous
-            // effect.
             auraEffect.name = NAME_AURA_EFFECT;
             auraEffect.GetComponent<EffectSlow>().Init(AttributeSpell.Step);
 
